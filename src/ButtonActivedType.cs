@@ -1,0 +1,9 @@
+public enum ButtonActivedType
+{
+    None,
+    ChangeScale,
+    ChangeColor,
+    ChangeTexture,
+    Animated,
+    Extend
+}

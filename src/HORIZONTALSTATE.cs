@@ -1,0 +1,9 @@
+/// <summary>
+/// 左右状态（PlayerCar,AICar用）
+/// </summary>
+public enum HORIZONTALSTATE
+{
+    FORWARD,
+    LEFT,
+    RIGHT
+}

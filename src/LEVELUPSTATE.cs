@@ -1,0 +1,9 @@
+public enum LEVELUPSTATE
+{
+    NONE,
+    START,
+    COUNTDONE,
+    COUNTEXP,
+    LVUPSTART,
+    LVUPWAIT
+}

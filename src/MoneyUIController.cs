@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MoneyUIController : MonoBehaviour
+{
+    public GUIText moneyVal;
+
+    public void SetMoney()
+    {
+        moneyVal.text = string.Empty + GlobalInf.money;
+    }
+}

@@ -1,0 +1,7 @@
+public enum NUM
+{
+    SPEED,
+    DISTANCE,
+    SCORE,
+    MAX_COUNT
+}

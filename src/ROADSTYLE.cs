@@ -1,0 +1,10 @@
+public enum ROADSTYLE
+{
+    GRASS,
+    RIVER,
+    COUNTRY,
+    CITY,
+    BEACH,
+    TUNNEL,
+    MAX_COUNT
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 前后状态（PlayerCar,AICar用）
+/// </summary>
+public enum VERTICALSTATE
+{
+    ACCELERATE,
+    BARKING,
+    NORMAL
+}
