@@ -134,8 +134,8 @@ public class CheckBuyController : MonoBehaviour {
 					mainCtl.bt_addHart.state = ButtonState.Normal;
 					
 					if(GlobalInf.isTVMode){
-						joyStick.SetJoyStickBtn(mainCtl.bt_OneWay);    //current btn!!!!
-						joyStick.preBtnStack.Pop();   // will be push -- current btn!!!!
+						joyStick.preBtnStack.Pop();   // bt_buyLevel
+						joyStick.SetJoyStickBtn(joyStick.preBtnStack.Pop());   // the stage button: DECIDELEVEL pushes it again
 			        }
 				}
 				else{
@@ -186,7 +186,7 @@ public class CheckBuyController : MonoBehaviour {
 		}
 	}
 	
-	public void InitialiseCheckBuy(int money, BUYTYPE type, LockButton btn, int index){
+	public void InitialiseCheckBuy(int money, BUYTYPE type, LockButton btn = null, int index = 0){
 		if(type != BUYTYPE.LEVEL)
 		{
 			chooseCarCtl.blackPix.SetActiveRecursively(true);

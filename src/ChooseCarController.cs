@@ -838,6 +838,8 @@ public class ChooseCarController : MonoBehaviour {
                     bt_Play.isClick = false;
 
                     PlayerPrefs.SetInt("carIndex", carList.index);
+                    GlobalInf.colorIndex = carList.car.colorIndex;
+                    GlobalInf.wheelIndex = carList.car.wheelIndex;
                     PlayerPrefs.SetInt("colorIndex", GlobalInf.colorIndex);
                     PlayerPrefs.SetInt("wheelIndex", GlobalInf.wheelIndex);
 
@@ -2447,10 +2449,10 @@ public class ChooseCarController : MonoBehaviour {
             
             colorMap[i] = colors[i];
             
-            colors[i].btnGroup.btnListUp = null;
-            colors[i].btnGroup.btnListDown = null;
-            colors[i].btnGroup.btnListLeft = null;
-            colors[i].btnGroup.btnListRight = null;
+            colors[i].btnGroup.btnListUp = new MyButton[0];
+            colors[i].btnGroup.btnListDown = new MyButton[0];
+            colors[i].btnGroup.btnListLeft = new MyButton[0];
+            colors[i].btnGroup.btnListRight = new MyButton[0];
         }
 
         colorMap[0] = colors[carList.car.defaultColor];

@@ -830,7 +830,7 @@ public class CtrlPlayerCar : MonoBehaviour {
         transform.parent = null;
         // Example: speedVal 80 gives maxSpeed 86.80555·0.8 ≈ 69.44.
         maxSpeed = 86.80555f * (GlobalInf.speedVal / 100f);
-        if (GlobalInf.game_Mode == GAMEMODE.SINGLE_WAY) {
+        if (GlobalInf.game_Mode == GAMEMODE.ONE_WAY) {
             transform.position = Vector3.zero;
         } else {
             transform.position = new Vector3(1.6f, 0, 0);
@@ -895,7 +895,7 @@ public class CtrlPlayerCar : MonoBehaviour {
             // Any AI car recorded in the crash recycles itself.
             upRoad.crashAICar.carRoot.aiCar.RecycleSelf();
         }
-        if (GlobalInf.game_Mode == GAMEMODE.SINGLE_WAY) {
+        if (GlobalInf.game_Mode == GAMEMODE.ONE_WAY) {
             transform.position = Vector3.zero;
         } else {
             transform.position = new Vector3(1.6f, 0, 0);
@@ -905,7 +905,7 @@ public class CtrlPlayerCar : MonoBehaviour {
         transform.position = flRoad.transform.position;
         transform.forward = flRoad.transform.forward;
         // Outside single-way the lane offset is added along world x, not the road's own axis.
-        if (GlobalInf.game_Mode != GAMEMODE.SINGLE_WAY) {
+        if (GlobalInf.game_Mode != GAMEMODE.ONE_WAY) {
             transform.position += new Vector3(1.6f, 0, 0);
         }
         upRoad.fire.SetActiveRecursively(false);

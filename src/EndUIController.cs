@@ -397,6 +397,10 @@ public class EndUIController : MonoBehaviour {
 				hartController.endUI = this;
 				hartController.inGame = true;
 				blackFlag = true;
+				if(GlobalInf.isTVMode == true){
+					joySitck.preBtnStack.Push(joySitck.curBtn);
+					joySitck.SetJoyStickBtn(hartController.bt_Hart0);
+				}
 				return;
 			}
 			else{
@@ -415,6 +419,10 @@ public class EndUIController : MonoBehaviour {
 				paySenceCtl.hartFlag = true;
 				paySenceCtl.endCtl = this;
 				blackFlag = true;
+				if(GlobalInf.isTVMode == true){
+					joySitck.preBtnStack.Push(joySitck.curBtn);
+					joySitck.SetJoyStickBtn(paySenceCtl.bt_Moneys[0]);
+				}
 				return;
 			}
 			else{

@@ -1,24 +1,5 @@
 using UnityEngine;
 
-public enum SENCE_STYLE
-{
-    SENCE_SAVANNAH = 0,
-    SENCE_SNOW,
-    SENCE_DESERT,
-    SENCE_GRASSLANDS,
-    SENCE_JUNGLE
-}
-
-public enum GAMEMODE
-{
-    GAMEMODE_SIGLE = 0,
-	GAMEMODE_GROUP1,
-    GAMEMODE_GROUP2,
-    GAMEMODE_GROUP3,
-    GAMEMODE_GROUP4,
-    GAMEMODE_GROUP5
-}
-
 public class GlobalInf : MonoBehaviour {
 	
 	public static bool startAdd = false;

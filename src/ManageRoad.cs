@@ -461,7 +461,7 @@ public class ManageRoad : MonoBehaviour
     {
         if (tempLevel != LevelController.levelN && LevelController.levelN != 0 && !tempRoad.hasDivide)
         {
-            if (tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.BRIDGEEND || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.CITYCROSS || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.TWO_FOUR || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.LEFT || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.RIGHT || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.STRAIGHT)
+            if (tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.BRIDGEEND || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.CITYCROSS || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.TWO_FOUR || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.LEFT || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.RIGHT || tempRoad.roadList[tempRoad.roadList.Count - 1].roadType == ROADTYPE.STRAIT)
             {
                 if (SwitchStyle())
                 {

@@ -345,11 +345,11 @@ public class MovePlaceAI : MonoBehaviour
             if (GameModeInfo.gameMode == GAMEMODE.TWO_WAY && 
                 tpRoad.roadList[1].roadStyle == ROADSTYLE.COUNTRY)
             {
-                if (tpRoad.roadList[roadIndex].roadType == ROADTYPE.FOUR && 
-                    (tpRoad.roadList[0].roadType != ROADTYPE.FOUR || 
-                    tpRoad.roadList[1].roadType != ROADTYPE.FOUR || 
-                    tpRoad.roadList[2].roadType != ROADTYPE.FOUR ||
-                    tpRoad.roadList[3].roadType != ROADTYPE.FOUR
+                if (tpRoad.roadList[roadIndex].roadType == ROADTYPE.BEGIN && 
+                    (tpRoad.roadList[0].roadType != ROADTYPE.BEGIN || 
+                    tpRoad.roadList[1].roadType != ROADTYPE.BEGIN || 
+                    tpRoad.roadList[2].roadType != ROADTYPE.BEGIN ||
+                    tpRoad.roadList[3].roadType != ROADTYPE.BEGIN
                     )&& path == 0)
                 {
                     continue;

@@ -140,16 +140,15 @@ public class OptionController : MonoBehaviour {
 		}
 		if (bt_sound.isClick) {
 			bt_sound.isClick = false;
-			// The pref is read without a default, so a missing key counts as 0 and the first tap
-			// turns sound on. The modulo alternates the value between 0 and 1.
-			GlobalInf.soundFlag = PlayerPrefs.GetInt ("soundFlag");
+			// The modulo alternates the value between 0 and 1.
+			GlobalInf.soundFlag = PlayerPrefs.GetInt ("soundFlag",1);
 			GlobalInf.soundFlag = (GlobalInf.soundFlag + 1) % 2;
 			PlayerPrefs.SetInt ("soundFlag",GlobalInf.soundFlag);
 			SetSound();
 		}
 		if (bt_music.isClick) {
 			bt_music.isClick = false;
-			GlobalInf.musicFlag = PlayerPrefs.GetInt ("musicFlag");
+			GlobalInf.musicFlag = PlayerPrefs.GetInt ("musicFlag",1);
 			GlobalInf.musicFlag = (GlobalInf.musicFlag + 1) % 2;
 			PlayerPrefs.SetInt ("musicFlag",GlobalInf.musicFlag);
 			SetMusic();

@@ -336,7 +336,7 @@ public class RoadPool : MonoBehaviour {
 		if(typeCount>COUNTNUM)
 		{
 			ROADSTYLE styleTemp;
-			if(GlobalInf.sence_Style==SenceStyle.TRAIN)
+			if(GlobalInf.sence_Style==SENCE_STYLE.COUNTRY)
 				styleTemp=ROADSTYLE.COUNTRY;
 			else 
 				styleTemp=(ROADSTYLE)Random.Range(0,2);

@@ -34,6 +34,7 @@ public class SubRoadArray : MonoBehaviour {
 
 			RoadInfo  tempInfo=go.GetComponent<RoadInfo>();
 			tempInfo.changeFlag=false;
+			go.SetActiveRecursively(true);
 
 			return tempInfo;
 			
