@@ -34,8 +34,7 @@ public static class MenuScene
 
 	static void Load()
 	{
-		GameObject audio = new GameObject("audio");
-		audio.AddComponent<AudioController>();
+		GameObject audio = Add<AudioController>("audio", null).gameObject;
 		JoyStickCtlMenu joy = Add<JoyStickCtlMenu>("joyStick", null);
 		GameObject cam = Obj("playerCamera", null);
 		cam.AddComponent<Camera>();
@@ -57,6 +56,7 @@ public static class MenuScene
 		mm.bt_Sale = Btn("bt_Sale", mm.saleBtnObj.transform);
 		mm.hours = Text("hours", mm.saleBtnObj.transform);
 		mm.mins = Text("mins", mm.saleBtnObj.transform);
+		mm.startSence.SetActive(false);
 		mm.blackScreen = Anim("blackScreen", m);
 		mm.optblack = Obj("optblack", m);
 		mm.levelBuyHartBlackPic = Obj("levelBuyHartBlackPic", m);

@@ -32,11 +32,11 @@ static partial class RaceScene
 		HudLink(bc.bt_Resume, bc.bt_Options, true);
 
 		bc.repaireSence = HudObj(null, "repaireSence", false);
-		HudText(bc.repaireSence, "repaire", "Repair and drive on: 500");
+		bc.repairePrice = 500;
+		HudText(bc.repaireSence, "repaire", "Repair and drive on: " + bc.repairePrice);
 		bc.nums = HudObj(bc.repaireSence, "nums", true);
 		bc.nums.AddComponent<Animation>().AddClip("countNum", 5f);
 		bc.bt_Repaire = HudBtn(bc.repaireSence, "bt_Repaire", "Repair", 0.5f, 0.4f);
-		bc.repairePrice = 500;
 
 		GameObject course = HudObj(null, "TVCourse", false);
 		TVCouseController tv = course.AddComponent<TVCouseController>();
@@ -84,7 +84,7 @@ static partial class RaceScene
 		hart.harts = new GameObject[5];
 		for (int i = 0; i < 5; i++)
 		{
-			hart.harts[i] = HudObj(hart.gameObject, "hart" + i, true);
+			hart.harts[i] = HudText(hart.gameObject, "hart" + (i + 1), "<3").gameObject;
 			hart.harts[i].AddComponent<GUITexture>();
 			hart.harts[i].AddComponent<Animation>().AddClip("looseHartAnimi", 0.5f);
 		}
@@ -105,6 +105,7 @@ static partial class RaceScene
 
 		foreach (GameObject root in new GameObject[] { joy.gameObject, ui, bc.blackPix, bc.pauseSence, bc.repaireSence, course, spare, end, e.blackPix_hart })
 			Host.Fill(root);
+		joy.curBtn = joy.preBtn = null;
 	}
 
 	static GameObject HudObj(GameObject parent, string name, bool active)

@@ -183,9 +183,11 @@ static partial class RaceScene
 		return roads;
 	}
 
+	// ManageRoad sets the wall's position, the edge: the box lies outside it
 	static GameObject Wall(GameObject follow, string name, float x)
 	{
-		GameObject wall = Box(name, follow, new Vector3(x, 0, 0), new Vector3(0.4f, 2, 10), false);
+		GameObject wall = Box(name, follow, new Vector3(x, 0, 0), new Vector3(1, 2, 10), false);
+		wall.GetComponent<BoxCollider>().center = new Vector3(Mathf.Sign(x) * 0.5f, 0, 0);
 		wall.layer = LayerMask.NameToLayer("Wall");
 		return wall;
 	}

@@ -50,7 +50,6 @@ public class ButtonController : MonoBehaviour {
 	}
 
 	void Start () {
-		level.text = "" + 1;
 		if(courseFlag){
 			disablePause = true;
 			if(GlobalInf.isTVMode){

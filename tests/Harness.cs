@@ -25,19 +25,18 @@ public static class Harness
 		if (Engine.frameCount > 0)
 			PlayerPrefs.Save();
 		ResetStatics(typeof(GlobalInf).Assembly.GetTypes());
-		ResetStatics(typeof(Engine).Assembly.GetTypes().Where(t => t.Namespace == "AndroidStandIn"));
 		Host.Start(prefs);
 	}
 
-	static void ResetStatics(System.Collections.Generic.IEnumerable<Type> types)
+	static void ResetStatics(Type[] types)
 	{
-		foreach (Type t in types.Where(t => !t.ContainsGenericParameters))
+		foreach (Type t in types.Where(t => !t.ContainsGenericParameters && !t.Name.StartsWith("<")))
 		{
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.IsLiteral && !f.IsInitOnly)
 					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			if (t.TypeInitializer != null)
-				t.TypeInitializer.Invoke(null, null);
+				unsafe { ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
 		}
 	}
 

@@ -185,6 +185,24 @@ public class HudTests
 		Assert.NotNull(Find<EndUIController>());
 	}
 
+	[Fact]
+	public void AddHeartAndAddMoneyOpenTheirDialogsAndGiveTheFocusBack()
+	{
+		Race(hart: 3);
+		Crash();
+		Harness.Run("wait 5", "wait 2");
+		string s = Harness.Run("left", "up", "a");
+		Assert.Contains("focus: bt_Hart0", s);
+		s = Harness.Run("b");
+		Assert.Null(Find<BuyHartController>());
+		Assert.Contains("focus: bt_addHart", s);
+		s = Harness.Run("right", "a");
+		Assert.Contains("focus: bt_Money0", s);
+		s = Harness.Run("b");
+		Assert.Null(Find<PaySenceController>());
+		Assert.Contains("focus: bt_addMoney", s);
+	}
+
 	[Theory]
 	[InlineData(2, 1)]
 	[InlineData(5, 2)]

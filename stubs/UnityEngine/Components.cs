@@ -56,7 +56,7 @@ namespace UnityEngine
 
 	public class LightmapData
 	{
-		public Texture2D lightmapFar, lightmapNear;
+		public Texture2D lightmapFar;
 	}
 
 	public static class LightmapSettings
@@ -89,16 +89,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1;
-	}
+	public class Light : Behaviour { }
 
 	public class LensFlare : Behaviour
 	{
 		public float brightness = 1;
-		public Color color = Color.white;
 	}
 
 	public class GUIElement : Behaviour { }
@@ -106,21 +101,16 @@ namespace UnityEngine
 	public class GUIText : GUIElement
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class GUITexture : GUIElement
 	{
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
-		public Texture2D texture;
 	}
-
-	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool loop, mute;
 		public float volume = 1, pitch = 1;
 		bool playing;
@@ -179,7 +169,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public float time, length, speed = 1;
+		public float time, length;
 		public bool enabled;
 	}
 
@@ -202,7 +192,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying => states.Exists(s => s.enabled);
-		public bool IsPlaying(string name) => this[name].enabled;
 
 		public bool Play(string animation)
 		{
@@ -213,7 +202,6 @@ namespace UnityEngine
 		}
 
 		public void Stop() { foreach (var s in states) Rewind(s); }
-		public void Stop(string name) => Rewind(this[name]);
 		static void Rewind(AnimationState s) { s.enabled = false; s.time = 0; }
 
 		internal void Advance()
@@ -222,7 +210,7 @@ namespace UnityEngine
 			foreach (var s in states)
 			{
 				if (!s.enabled) continue;
-				s.time += Time.deltaTime * s.speed;
+				s.time += Time.deltaTime;
 				if (s.time >= s.length) Rewind(s);
 			}
 		}

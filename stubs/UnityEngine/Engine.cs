@@ -52,7 +52,7 @@ namespace UnityEngine
 				var starts = pendingStart.ToArray();
 				pendingStart.Clear();
 				foreach (var b in starts)
-					if (b.on && !b.started) { b.started = true; Run(b.msgs.Start, b); }
+					if (b.on && !b.started) { b.started = true; Send(b.msgs.Start, b); }
 			}
 			Time.fixedAccum += Time.frameDelta;
 			while (Time.fixedDeltaTime > 0 && Time.fixedAccum >= Time.fixedDeltaTime - 1e-6)
@@ -141,7 +141,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void Run(Action<MonoBehaviour> a, MonoBehaviour b)
+		static void Send(Action<MonoBehaviour> a, MonoBehaviour b)
 		{
 			if (a == null) return;
 			try { a(b); } catch (Exception e) { Report(e); }
@@ -168,7 +168,7 @@ namespace UnityEngine
 			{
 				var b = buf[i];
 				var a = pick(b.msgs);
-				if (a != null && b.on && b.started) Run(a, b);
+				if (a != null && b.on && b.started) Send(a, b);
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace UnityEngine
 				{
 					if (!go.activeH) continue;
 					b.awoken = true;
-					Run(b.msgs.Awake, b);
+					Send(b.msgs.Awake, b);
 				}
 				bool on = go.activeH && b.isEnabled && !go.destroyed;
 				if (on == b.on) continue;
@@ -221,9 +221,9 @@ namespace UnityEngine
 				{
 					if (!b.listed) { b.listed = true; live.Add(b); }
 					if (!b.started) pendingStart.Add(b);
-					Run(b.msgs.OnEnable, b);
+					Send(b.msgs.OnEnable, b);
 				}
-				else Run(b.msgs.OnDisable, b);
+				else Send(b.msgs.OnDisable, b);
 			}
 		}
 
@@ -246,7 +246,6 @@ namespace UnityEngine
 			calls.Add(new Call { b = b, name = name, due = Time.now + time, rate = rate });
 		internal static void CancelInvoke(MonoBehaviour b, string name) =>
 			calls.RemoveAll(c => c.b == b && (name == null || c.name == name));
-		internal static bool IsInvoking(MonoBehaviour b, string name) => calls.Exists(c => c.b == b && c.name == name);
 
 		static void RunCalls()
 		{
@@ -305,18 +304,18 @@ namespace UnityEngine
 				Collect(go.transform, all);
 				foreach (var g in all)
 					foreach (var c in g.components.ToArray())
-						if (c is MonoBehaviour b && b.on) { b.on = false; Run(b.msgs.OnDisable, b); }
+						if (c is MonoBehaviour b && b.on) { b.on = false; Send(b.msgs.OnDisable, b); }
 				foreach (var g in all)
 					foreach (var c in g.components.ToArray())
-						if (c is MonoBehaviour b && b.awoken) Run(b.msgs.OnDestroy, b);
+						if (c is MonoBehaviour b && b.awoken) Send(b.msgs.OnDestroy, b);
 				foreach (var g in all) Kill(g.transform);
 			}
 			else if (o is Component c && !(c is Transform) && !c.go.isAsset)
 			{
 				if (c is MonoBehaviour b)
 				{
-					if (b.on) { b.on = false; Run(b.msgs.OnDisable, b); }
-					if (b.awoken) Run(b.msgs.OnDestroy, b);
+					if (b.on) { b.on = false; Send(b.msgs.OnDisable, b); }
+					if (b.awoken) Send(b.msgs.OnDestroy, b);
 				}
 				c.destroyed = true;
 				c.go.components.Remove(c);
@@ -381,7 +380,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { WindowsEditor, OSXEditor, WindowsPlayer, OSXPlayer, LinuxPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Application
 	{
@@ -409,7 +408,6 @@ namespace UnityEngine
 		static readonly bool log = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
 		public static bool isDebugBuild => false;
 		public static void Log(object message) { if (log) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { if (log) Console.Error.WriteLine(message); }
 		public static void LogError(object message) { if (log) Console.Error.WriteLine(message); }
 	}
 }

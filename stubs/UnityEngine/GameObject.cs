@@ -91,7 +91,6 @@ namespace UnityEngine
 		public Camera camera => GetComponent<Camera>();
 		public Light light => GetComponent<Light>();
 		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
-		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 	}
 
 	public sealed class Transform : Component
@@ -160,7 +159,6 @@ namespace UnityEngine
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self) => Turn(Quaternion.Euler(eulerAngles), relativeTo);
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Turn(Quaternion.Euler(x, y, z), relativeTo);
 		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) => Turn(Quaternion.AngleAxis(angle, axis), relativeTo);
 		void Turn(Quaternion q, Space relativeTo)
 		{

@@ -63,7 +63,6 @@ namespace UnityEngine
 		public Camera camera => go.GetComponent<Camera>();
 		public Light light => go.GetComponent<Light>();
 		public ParticleEmitter particleEmitter => go.GetComponent<ParticleEmitter>();
-		public ParticleSystem particleSystem => go.GetComponent<ParticleSystem>();
 	}
 
 	public class Behaviour : Component
@@ -76,7 +75,7 @@ namespace UnityEngine
 			{
 				if (isEnabled == value) return;
 				isEnabled = value;
-				if (this is MonoBehaviour) Engine.Sync(go);
+				if (this is MonoBehaviour && !(go is null)) Engine.Sync(go);
 			}
 		}
 	}
@@ -90,6 +89,5 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Engine.CancelInvoke(this, null);
 		public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-		public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 	}
 }

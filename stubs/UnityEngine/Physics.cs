@@ -83,7 +83,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject;
-		public Rigidbody rigidbody;
 		public ContactPoint[] contacts;
 	}
 
@@ -210,7 +209,7 @@ namespace UnityEngine
 					{
 						var m = kind == 0 ? b.msgs.OnCollisionEnter : kind == 1 ? b.msgs.OnCollisionStay : b.msgs.OnCollisionExit;
 						if (m == null) continue;
-						info ??= new Collision { collider = other, gameObject = other.gameObject, rigidbody = other.attachedRigidbody, contacts = contacts };
+						info ??= new Collision { collider = other, gameObject = other.gameObject, contacts = contacts };
 						try { m(b, info); } catch (Exception e) { Engine.Report(e); }
 					}
 		}

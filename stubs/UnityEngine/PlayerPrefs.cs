@@ -41,8 +41,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => All[key] = value;
 		public static void SetFloat(string key, float value) => All[key] = value;
 		public static void SetString(string key, string value) => All[key] = value ?? "";
-		public static bool HasKey(string key) => All.ContainsKey(key);
-		public static void DeleteKey(string key) => All.Remove(key);
 
 		public static void Save()
 		{
