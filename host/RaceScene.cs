@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Scene 2, the race (its core: player car, AI pool and cars, spawner, levels, train, audio),
+// Scene 2, the race (its core: player car, AI pool and cars, spawner, levels, train, score popups, audio),
 // standing in for the missing scene and prefab files. Every value here (sizes, lengths, speeds, times, names)
 // is a plain made-up one. Roads are in RaceRoads.cs, the HUD in RaceHud.cs.
 static partial class RaceScene
@@ -52,9 +52,8 @@ static partial class RaceScene
 		pc.rotateSelf = pc.bodyani.AddComponent<rotateCarSelf>();
 		pc.carCamLook = Child("carCamLook", pc.gameObject, new Vector3(0, 0, 5));
 		pc.roadCamLook = Child("roadCamLook", pc.gameObject, new Vector3(0, 0, 5));
-		// overtakes on the right, then the left (GameUIAnimi's otcount, otcountL)
-		Box("overTakeRight", pc.gameObject, new Vector3(2.5f, 0, -1), new Vector3(3, 2, 6), true).AddComponent<OvertakeCount>();
-		Box("overTakeLeft", pc.gameObject, new Vector3(-2.5f, 0, -1), new Vector3(3, 2, 6), true).AddComponent<OvertakeCount>();
+		OvertakeCount right = Box("overTakeRight", pc.gameObject, new Vector3(2.5f, 0, -1), new Vector3(3, 2, 6), true).AddComponent<OvertakeCount>();
+		OvertakeCount left = Box("overTakeLeft", pc.gameObject, new Vector3(-2.5f, 0, -1), new Vector3(3, 2, 6), true).AddComponent<OvertakeCount>();
 
 		GameController gc = Root<GameController>("GameController", roots);
 		gc.playerCar = pc;
@@ -75,13 +74,27 @@ static partial class RaceScene
 		place.FLASHTIME = 1;
 		place.pathFlag = new List<bool> { false, false, false, false };
 
+		// the overtake combo and coin popups
+		GameUIAnimi ui = Root<GameUIAnimi>("GameUIAnimi", roots);
+		ui.otcount = right;
+		ui.otcountL = left;
+		ui.COMBOTIME = 3;
+		ui.overTakeRight = Popup("overTakeRight", ui.gameObject);
+		ui.overTakeWord = ui.overTakeRight.AddComponent<GUIText>();
+		ui.overTakeLeft = Popup("overTakeLeft", ui.gameObject);
+		ui.overTakeWordL = ui.overTakeLeft.AddComponent<GUIText>();
+		ui.eatMoneyUI = Popup("eatMoneyUI", ui.gameObject);
+		ui.crashMoneys = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+			ui.crashMoneys[i] = Popup("crashMoney" + i, ui.gameObject);
+
 		BuildRoads();
 		BuildHud();
 
 		Camera cam = (Camera)Object.FindObjectOfType(typeof(Camera)) ?? new GameObject("Camera").AddComponent<Camera>();
 		if (cam.animation == null)
 			cam.gameObject.AddComponent<Animation>();
-		ur.mainCam = gc.gameCam = cam.gameObject;
+		ur.mainCam = gc.gameCam = ui.playerCam = cam.gameObject;
 		ManageRoad road = (ManageRoad)Object.FindObjectOfType(typeof(ManageRoad));
 		info.tempRoad = place.tempRoad = road.tempRoad;
 		info.subRoadPool = road.roadPool.subRoadPool[2];
@@ -257,6 +270,15 @@ static partial class RaceScene
 	{
 		GameObject go = Child(name, parent, Vector3.zero);
 		go.AddComponent<MeshRenderer>().enabled = false;
+		return go;
+	}
+
+	static GameObject Popup(string name, GameObject parent)
+	{
+		GameObject go = Child(name, parent, Vector3.zero);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<Animation>();
+		go.SetActiveRecursively(false);
 		return go;
 	}
 }

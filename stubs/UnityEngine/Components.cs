@@ -114,8 +114,10 @@ namespace UnityEngine
 		public bool loop, mute;
 		public float volume = 1, pitch = 1;
 		bool playing;
-		public bool isPlaying => playing;
-		public void Play() => playing = true;
+		int playFrame;
+		// clips are missing art: a one-shot sound ends with the frame it started in, a looping one plays on
+		public bool isPlaying => playing && (loop || Engine.frameCount == playFrame);
+		public void Play() { playing = true; playFrame = Engine.frameCount; }
 		public void Stop() => playing = false;
 		public void Pause() => playing = false;
 	}
