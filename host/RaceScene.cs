@@ -91,11 +91,10 @@ static partial class RaceScene
 		BuildRoads();
 		BuildHud();
 
-		Camera cam = (Camera)Object.FindObjectOfType(typeof(Camera)) ?? new GameObject("Camera").AddComponent<Camera>();
-		if (cam.animation == null)
-			cam.gameObject.AddComponent<Animation>();
-		ur.mainCam = gc.gameCam = ui.playerCam = cam.gameObject;
 		ManageRoad road = (ManageRoad)Object.FindObjectOfType(typeof(ManageRoad));
+		GameObject cam = road.cam;
+		cam.AddComponent<Animation>();	// "crashShake"
+		ur.mainCam = gc.gameCam = ui.playerCam = cam;
 		info.tempRoad = place.tempRoad = road.tempRoad;
 		info.subRoadPool = road.roadPool.subRoadPool[2];
 		for (int t = 0; t < 10; t++)
@@ -106,7 +105,7 @@ static partial class RaceScene
 			array.prefabAICar.transform.parent = array.transform;
 			AICar car = array.prefabAICar.GetComponent<AICar>();
 			if (car.lvCar != null)
-				car.lvCar.truckUpdateRoad.mainCam = cam.gameObject;
+				car.lvCar.truckUpdateRoad.mainCam = cam;
 			pool.aiArrayList.Add(array);
 		}
 

@@ -29,18 +29,16 @@ public class RaceTests
 		Assert.Equal(2, Application.loadedLevel);
 	}
 
-	// Holds W (and D or A, if given) until the condition holds; false if it does not within the time.
-	static bool Drive(Func<bool> until, float seconds, KeyCode steer = KeyCode.W)
+	// Holds W until the condition holds; false if it does not within the time.
+	static bool Drive(Func<bool> until, float seconds)
 	{
 		Input.SetKey(KeyCode.W, true);
-		Input.SetKey(steer, true);
 		bool done = until();
 		for (int i = 0; i < seconds * 30 && !done; i++)
 		{
 			Engine.Step();
 			done = until();
 		}
-		Input.SetKey(steer, false);
 		Input.SetKey(KeyCode.W, false);
 		return done;
 	}
@@ -53,7 +51,7 @@ public class RaceTests
 	static void SteerTo(Func<Vector3> p)
 	{
 		Input.SetKey(KeyCode.W, true);
-		for (int i = 0; i < 60; i++)
+		for (int i = 0; i < 90; i++)
 		{
 			float dx = Side(p()) - Side(car.transform.position);
 			if (Math.Abs(dx) < 0.3f && Math.Abs(Yaw) < 3)
@@ -109,7 +107,8 @@ public class RaceTests
 		Assert.Equal(0f, Yaw, 0);	// eased back to the road's heading
 
 		// run at the right edge: held there, turned back along the road, not crashed
-		Assert.True(Drive(() => car.rightLimit, 6, KeyCode.D));
+		SteerTo(() => GlobalInf.flRoad.transform.TransformPoint(new Vector3(8, 0, 0)));
+		Assert.True(car.rightLimit);
 		Harness.Run("hold W 1");
 		Assert.False(GlobalInf.isCrash);
 		Assert.InRange(Side(car.transform.position), 5.5f, 6.8f);

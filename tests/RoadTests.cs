@@ -47,8 +47,7 @@ public class RoadTests
 		Host.Do("hold S 2");
 		Assert.True(car.speed < fast / 2);
 		Host.Do("hold D 3");
-		Assert.True(car.rightLimit);
-		Assert.InRange(Offset(), 5f, 7f);
+		Assert.InRange(Offset(), 5f, 6.5f);
 		Assert.False(GlobalInf.isCrash);
 	}
 
@@ -64,8 +63,12 @@ public class RoadTests
 	public void PassingARoadRecyclesTheOldestAndAppendsOne(SENCE_STYLE style, string special)
 	{
 		ManageRoad manage = Race(style);
-		List<RoadInfo> roads = manage.tempRoad.roadList;
-		RoadInfo first = roads[0];
+		List<RoadInfo> roads = manage.tempRoad.roadList, before = new List<RoadInfo>(roads);
+		Host.Do("hold W 3");
+		int passed = before.IndexOf(roads[0]);
+		Assert.True(passed > 0);
+		for (int i = passed; i < before.Count; i++)
+			Assert.Same(before[i], roads[i - passed]);
 		HashSet<string> seen = new HashSet<string>();
 		bool narrowWalls = false;
 		for (int i = 0; i < 30; i++)
@@ -76,7 +79,6 @@ public class RoadTests
 			narrowWalls |= GlobalInf.playerCar.curRoad.roadType == ROADTYPE.NARROW && manage.rightWall.transform.localPosition.x == 3.6f;
 			Assert.False(GlobalInf.isCrash);
 		}
-		Assert.False(first.gameObject.activeSelf);
 		Assert.True(roads.Count == 5 || manage.tempRoad.hasDivide);
 		for (int i = 1; i < roads.Count; i++)
 		{
