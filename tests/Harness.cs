@@ -40,6 +40,21 @@ public static class Harness
 		}
 	}
 
+	// Into a race as the level map starts one (through the loader), after setup has set what the garage and
+	// the map would have; the tutorial already seen.
+	public static void Race(Action setup)
+	{
+		Start();
+		PlayerPrefs.SetInt("FirstOpenGame", 1);
+		setup();
+		GlobalInf.nextSence = 2;
+		GlobalInf.loadFlag = true;
+		Application.LoadLevel(0);
+		for (int i = 0; i < 10 && Application.loadedLevel != 2; i++)
+			Engine.Step();
+		Assert.Equal(2, Application.loadedLevel);
+	}
+
 	// Runs the commands and returns the screen after the last.
 	public static string Run(params string[] commands)
 	{

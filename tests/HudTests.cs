@@ -12,18 +12,14 @@ public class HudTests
 	// Into a race as the level map starts one (through the loader), with what the garage would have read.
 	static string Race(int money = 0, int hart = 5, int level = 1, int exp = 0, int firstOpen = 1)
 	{
-		Harness.Start();
-		PlayerPrefs.SetInt("FirstOpenGame", firstOpen);
-		GlobalInf.money = money;
-		GlobalInf.hart = hart;
-		GlobalInf.playerLevel = level;
-		GlobalInf.exp = exp;
-		GlobalInf.nextSence = 2;
-		GlobalInf.loadFlag = true;
-		Application.LoadLevel(0);
-		string s = Harness.Run("wait 1");
-		Assert.Equal(2, Application.loadedLevel);
-		return s;
+		Harness.Race(() => {
+			PlayerPrefs.SetInt("FirstOpenGame", firstOpen);
+			GlobalInf.money = money;
+			GlobalInf.hart = hart;
+			GlobalInf.playerLevel = level;
+			GlobalInf.exp = exp;
+		});
+		return Harness.Run("wait 1");
 	}
 
 	// a head-on hit; the countdown comes a second later

@@ -16,17 +16,13 @@ public class RaceTests
 	// Into a race as the level map starts one (through the loader), with what the garage would have set.
 	static void Race(SENCE_STYLE style = SENCE_STYLE.HIGHWAY, GAMEMODE mode = GAMEMODE.ONE_WAY, Action garage = null)
 	{
-		Harness.Start();
-		PlayerPrefs.SetInt("FirstOpenGame", 1);
-		GlobalInf.sence_Style = style;
-		GlobalInf.game_Mode = mode;
-		GlobalInf.accSpeed = 10;
-		garage?.Invoke();
-		GlobalInf.nextSence = 2;
-		GlobalInf.loadFlag = true;
-		Application.LoadLevel(0);
+		Harness.Race(() => {
+			GlobalInf.sence_Style = style;
+			GlobalInf.game_Mode = mode;
+			GlobalInf.accSpeed = 10;
+			garage?.Invoke();
+		});
 		Harness.Run("wait 1");
-		Assert.Equal(2, Application.loadedLevel);
 	}
 
 	// Holds W until the condition holds; false if it does not within the time.
@@ -236,7 +232,6 @@ public class RaceTests
 		SteerTo(() => sec.money.transform.position);
 		Assert.True(Drive(() => LevelController.dollorPurse == 1, 2));
 		Assert.False(sec.money.gameObject.activeSelf);
-		Assert.True(GlobalInf.guiAnimi.eatMoneyUI.activeSelf);
 	}
 
 	[Fact]

@@ -8,13 +8,11 @@ public class RoadTests
 	// A one-way race on the stage style, without traffic (these tests are about the road).
 	static ManageRoad Race(SENCE_STYLE style)
 	{
-		Harness.Start();
-		PlayerPrefs.SetInt("FirstOpenGame", 1);
-		GlobalInf.sence_Style = style;
-		GlobalInf.game_Mode = GAMEMODE.ONE_WAY;
-		GlobalInf.accSpeed = 10;
-		Application.LoadLevel(2);
-		Engine.Step();
+		Harness.Race(() => {
+			GlobalInf.sence_Style = style;
+			GlobalInf.game_Mode = GAMEMODE.ONE_WAY;
+			GlobalInf.accSpeed = 10;
+		});
 		foreach (MovePlaceAI place in Object.FindObjectsOfType(typeof(MovePlaceAI)))
 			place.enabled = false;
 		Host.Do("wait 1");
