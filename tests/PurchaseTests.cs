@@ -103,4 +103,23 @@ public class PurchaseTests
 		Assert.Contains("money: 5100", Harness.Run("wait 0.1"));
 		Assert.Contains("focus: bt_AddMoney", Harness.Run("b"));
 	}
+
+	[Fact]
+	public void AHeartComesBackAfterItsPeriod()
+	{
+		MenuTests.Title();
+		PlayerPrefs.SetInt("hart", 0);
+		Assert.Contains("hartMin: 010", Harness.Run("a", "wait 1"));
+		System.DateTime now = System.DateTime.UtcNow;
+		AndroidStandIn.UnityPlayerActivity.Clock = () => now.AddSeconds(600);
+		try
+		{
+			Assert.Contains("hart1: <3", Harness.Run("wait 0.1"));
+			Assert.Equal(1, GlobalInf.hart);
+		}
+		finally
+		{
+			AndroidStandIn.UnityPlayerActivity.Clock = () => System.DateTime.UtcNow;
+		}
+	}
 }
