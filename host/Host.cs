@@ -150,7 +150,7 @@ public static class Host
 				for (int i = 0; i < l.Count; i++)
 					l[i] = Element(t.GetGenericArguments()[0], l[i], f.Name + i, home, depth);
 			}
-			else if (t.IsClass && t.IsSerializable && t.Assembly == game && depth < 4)
+			else if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly == game && depth < 4)
 			{
 				if (v == null)
 					f.SetValue(owner, v = Activator.CreateInstance(t));
@@ -163,7 +163,7 @@ public static class Host
 	{
 		if (typeof(UnityEngine.Object).IsAssignableFrom(e))
 			return (UnityEngine.Object)v == null ? Placeholder(e, name, home, depth, false) : v;
-		if (e.IsClass && e.IsSerializable && e.Assembly == game && e != typeof(string) && depth < 4)
+		if (e.IsClass && e.IsDefined(typeof(SerializableAttribute), false) && e.Assembly == game && depth < 4)
 		{
 			v = v ?? Activator.CreateInstance(e);
 			FillFields(v, home, depth + 1);
