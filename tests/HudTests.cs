@@ -39,6 +39,32 @@ public class HudTests
 		LevelController.score = score;
 	}
 
+	// MyButton: a touch ending or the mouse released over the button clicks it; a disabled one ignores both.
+	[Fact]
+	public void ATouchOrMouseReleaseOverTheButtonClicksItUnlessDisabled()
+	{
+		Race();
+		Vector3 at = bc.bt_Pause.transform.position;
+		Vector2 p = new Vector2(at.x * Screen.width, at.y * Screen.height);
+		Input.mousePosition = p;
+		bc.bt_Pause.state = ButtonState.Disable;
+		Input.SetTouches(new Touch(TouchPhase.Ended, p));
+		Harness.Run("click");
+		Input.SetTouches();
+		Assert.Equal(1f, Time.timeScale);
+
+		bc.bt_Pause.state = ButtonState.Normal;
+		Input.SetTouches(new Touch(TouchPhase.Ended, p));
+		Engine.Step();
+		Input.SetTouches();
+		Harness.Run("wait 0.1");
+		Assert.Equal(0f, Time.timeScale);
+		Harness.Run("esc");
+		Assert.Equal(1f, Time.timeScale);
+		Harness.Run("click");
+		Assert.Equal(0f, Time.timeScale);
+	}
+
 	[Fact]
 	public void PauseStopsTimeAndResumes()
 	{
