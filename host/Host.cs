@@ -61,8 +61,13 @@ public static class Host
 				Input.SetAxis(axis, 0f);
 				break;
 			case "click":
+				if (w.Length == 3)
+					Input.mousePosition = new Vector3(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture), 0);
 				Input.SetMouseButton(0, true);
 				Engine.Step();
+				// a slider held under the pointer follows it from the frame after the press
+				if (w.Length == 3)
+					Engine.Step();
 				Input.SetMouseButton(0, false);
 				break;
 			case "hold":

@@ -389,6 +389,10 @@ public static class MenuScene
 		o.bt_return = Btn("bt_return", t);
 		o.bt_soundLine = Btn("bt_soundLine", t);
 		o.bt_musicLine = Btn("bt_musicLine", t);
+		// the volume rows: 280 to 568 px at 800×480, the range OptionController clamps the pointer to
+		o.bt_soundLine.transform.position = new Vector3(0.35f, 0.5f, 0);
+		o.bt_musicLine.transform.position = new Vector3(0.35f, 0.4f, 0);
+		o.bt_soundLine.guiTexture.pixelInset = o.bt_musicLine.guiTexture.pixelInset = new Rect(-10, -10, 308, 20);
 		Row(o.bt_chooseStyle0, o.bt_chooseStyle1);
 		Down(o.bt_chooseStyle1, o.bt_sound);
 		Col(o.bt_chooseStyle0, o.bt_sound, o.bt_music, o.bt_credits, o.bt_return);

@@ -88,6 +88,9 @@ static partial class RaceScene
 			hart.harts[i].AddComponent<GUITexture>();
 			hart.harts[i].AddComponent<Animation>().AddClip("looseHartAnimi", 0.5f);
 		}
+		hart.hartCountObj = HudObj(hart.gameObject, "hartCount", true);
+		hart.hartMin = HudText(hart.hartCountObj, "hartMin", "");
+		hart.hartSec = HudText(hart.hartCountObj, "hartSec", "");
 		e.hartUI = hart;
 		e.bt_endMain = HudBtn(end, "bt_endMain", "Map", 0.3f, 0.1f);
 		e.bt_Garage = HudBtn(end, "bt_Garage", "Garage", 0.5f, 0.1f);

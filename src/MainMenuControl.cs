@@ -1247,6 +1247,7 @@ public class MainMenuControl : MonoBehaviour
 
             if (GlobalInf.isTVMode)
             {
+                joyStick.preBtnStack.Push(joyStick.curBtn);
                 joyStick.SetJoyStickBtn(paysence.bt_Moneys[0]);
             }
         }

@@ -98,9 +98,16 @@ public class HudTests
 		Harness.Run("right", "a");
 		Assert.Equal(1, PlayerPrefs.GetInt("controlStyle"));
 		Assert.True(bc.steerBtns.activeSelf);
+		// a volume row held under the mouse: 280 to 568 px is 0 to 1
+		Harness.Run("click 425 240", "click 550 192");
+		Assert.Equal(50, PlayerPrefs.GetInt("soundVal"));
+		Assert.Equal(0.5f, AudioController.adCtl.effect_BrakeCar.volume, 2);
+		Assert.Equal(93, PlayerPrefs.GetInt("musicVal"));
 		Harness.Run("down", "a");
 		Assert.Equal(0, PlayerPrefs.GetInt("soundFlag", 1));
 		Assert.Equal(0, GlobalInf.soundFlag);
+		Harness.Run("click 300 240");
+		Assert.Equal(50, PlayerPrefs.GetInt("soundVal"));
 
 		s = Harness.Run("esc");
 		Assert.Null(Find<OptionController>());

@@ -30,6 +30,12 @@ public class PurchaseTests
 		MenuTests.Garage(100);
 		Assert.Contains("focus: bt_Money0", Harness.Run("rb", "wait 1", "a", "a"));
 		Assert.Equal(100, GlobalInf.money);
+		// a locked stage's +Coins on the level map: closing the store gives the focus back to it
+		MenuTests.Map(100);
+		Assert.Contains("focus: bt_Money0", Harness.Run("right", "a", "wait 1", "up", "a"));
+		Assert.Contains("focus: bt_addMoney", Harness.Run("b"));
+		Assert.Contains("focus: bt_chooseLevel1", Harness.Run("b", "wait 1"));
+		Assert.Equal(100, GlobalInf.money);
 	}
 
 	[Fact]
