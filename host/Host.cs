@@ -62,7 +62,7 @@ public static class Host
 				break;
 			case "click":
 				if (w.Length == 3)
-					Input.mousePosition = new Vector3(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture), 0);
+					Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0);
 				Input.SetMouseButton(0, true);
 				Engine.Step();
 				// a slider held under the pointer follows it from the frame after the press
@@ -73,11 +73,11 @@ public static class Host
 			case "hold":
 				key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
 				Input.SetKey(key, true);
-				Engine.Run(float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture));
+				Engine.Run(Number(w[2]));
 				Input.SetKey(key, false);
 				break;
 			case "wait":
-				Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
+				Engine.Run(Number(w[1]));
 				return !Application.quitRequested;
 			default:
 				if (!buttons.TryGetValue(w[0], out key))
@@ -89,6 +89,11 @@ public static class Host
 		}
 		Settle();
 		return !Application.quitRequested;
+	}
+
+	static float Number(string s)
+	{
+		return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	// The screen as text: the scene, the focused button and each active GUIText.
