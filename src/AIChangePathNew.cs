@@ -67,7 +67,8 @@ public class AIChangePathNew : MonoBehaviour
                             if (flashLight != null)
                                 flashLight.isLeft = false;
                         }
-						flashLight.enabled=true;
+						if (flashLight != null)
+							flashLight.enabled=true;
 
                        
 

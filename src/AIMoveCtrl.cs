@@ -158,12 +158,12 @@ public class AIMoveCtrl : MonoBehaviour
                 if (dif > 0.05f)
                 {
 
-                    transform.position = transform.position + new Vector3(aiCar.changeRoadSpeed * Time.deltaTime * -1, 0, 0);
+                    transform.position = transform.position + prePath.transform.right * aiCar.changeRoadSpeed * Time.deltaTime * -1;
 
                 }
                 else if (dif < -0.05f)
                 {
-                    transform.position = transform.position + new Vector3(aiCar.changeRoadSpeed * Time.deltaTime, 0, 0);
+                    transform.position = transform.position + prePath.transform.right * aiCar.changeRoadSpeed * Time.deltaTime;
 
                 }
 
@@ -197,12 +197,12 @@ public class AIMoveCtrl : MonoBehaviour
                 if (dif > 0.05f)
                 {
 
-                    transform.position = transform.position + new Vector3(aiCar.changeRoadSpeed * Time.deltaTime * -1, 0, 0);
+                    transform.position = transform.position + prePath.transform.right * aiCar.changeRoadSpeed * Time.deltaTime * -1;
 
                 }
                 else if (dif < -0.05f)
                 {
-                    transform.position = transform.position + new Vector3(aiCar.changeRoadSpeed * Time.deltaTime, 0, 0);
+                    transform.position = transform.position + prePath.transform.right * aiCar.changeRoadSpeed * Time.deltaTime;
 
                 }
 

@@ -84,9 +84,9 @@ public class Crash : MonoBehaviour
                 else
                 {
 
-                    rigidbody.AddForceAtPosition(new Vector3(2, 200, 50f) * playerCar.speed * 0.036f, transform.position + new Vector3(-0.4f, -0.3f, -1.5f));
+                    rigidbody.AddForceAtPosition(new Vector3(-2, 200, 50f) * playerCar.speed * 0.036f, transform.position + new Vector3(0.4f, -0.3f, -1.5f));
 
-                    rigidbody.AddTorque(transform.forward * -100 * playerCar.speed * 0.036f);
+                    rigidbody.AddTorque(transform.forward * 100 * playerCar.speed * 0.036f);
 
                 }
             }

@@ -131,7 +131,7 @@ public class CtrlCar : MonoBehaviour {
 	
 	void BrakingCar()
 	{
-		speed = rigidbody.velocity.sqrMagnitude;
+		speed = rigidbody.velocity.magnitude;
 		if (speed < 10.0f)
 		{
 			return;
@@ -142,7 +142,7 @@ public class CtrlCar : MonoBehaviour {
 	
 	void NormalState()
 	{
-		speed = rigidbody.velocity.sqrMagnitude;
+		speed = rigidbody.velocity.magnitude;
 		if (rigidbody.velocity.sqrMagnitude > 20)
 		{
 			accelerateSpeed = -3 * Time.fixedDeltaTime * 5;

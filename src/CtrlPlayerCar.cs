@@ -904,9 +904,9 @@ public class CtrlPlayerCar : MonoBehaviour {
         // The car takes the followed road's position and heading.
         transform.position = flRoad.transform.position;
         transform.forward = flRoad.transform.forward;
-        // Outside single-way the lane offset is added along world x, not the road's own axis.
+        // Outside single-way the lane offset is added along the road's own right axis.
         if (GlobalInf.game_Mode != GAMEMODE.ONE_WAY) {
-            transform.position += new Vector3(1.6f, 0, 0);
+            transform.position += transform.right * 1.6f;
         }
         upRoad.fire.SetActiveRecursively(false);
         upRoad.Exploresion.SetActiveRecursively(false);

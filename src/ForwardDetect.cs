@@ -18,6 +18,10 @@ public class ForwardDetect : MonoBehaviour {
         if (!check())
         {
             aiCar.speed -= ((decrease > 0) ? decrease : 3f) * Time.deltaTime;
+            if (aiCar.speed < 0.0f)
+            {
+                aiCar.speed = 0.0f;
+            }
             if (redLight == null)
             {
                 return;

@@ -89,13 +89,13 @@ public class LeaveCar : MonoBehaviour {
 				truckMove.aiCar.loadPlayerFlag = false;
 
 			}
-			if(!truckExplore1.isPlaying && state == 3){
-				state = 0;
-				truck.gameObject.SetActiveRecursively(false);
-				playerCar.truck = null;
-				aiPool.RecycleAICar(truckMove);
-				truckExplore1.Clear();
-			}
+		}
+		if(!truckExplore1.isPlaying && state == 3){
+			state = 0;
+			truck.gameObject.SetActiveRecursively(false);
+			playerCar.truck = null;
+			aiPool.RecycleAICar(truckMove);
+			truckExplore1.Clear();
 		}
 	}
 	

@@ -62,6 +62,10 @@ public class LeftDefect : MonoBehaviour {
     {
         if (other.gameObject.layer == LayerMask.NameToLayer("AICar"))
         {
+            if (other.gameObject == self)
+            {
+                return;
+            }
             count--;
         }
     }

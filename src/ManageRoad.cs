@@ -178,7 +178,7 @@ public class ManageRoad : MonoBehaviour
             }
             if (tempRoad.roadList.Count > 2)
             {
-				for (int i = 0; i < tempRoad.roadList[2].path.Count; i++)
+				for (int i = 1; i < tempRoad.roadList[2].path.Count; i++)
                     fRoad.pathList.Add(tempRoad.roadList[2].path[i]);
             }
             if (tempRoad.roadList.Count > 4)

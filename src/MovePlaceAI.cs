@@ -446,7 +446,7 @@ public class MovePlaceAI : MonoBehaviour
 		while(another)
 		{
 			count++;
-			if(count==4)
+			if(count>4)
 				break;
 			
 			if(carPath[pos]==0)

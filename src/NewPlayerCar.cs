@@ -449,6 +449,7 @@ public class NewPlayerCar : MonoBehaviour {
 		upRoad.transform.localRotation = Quaternion.identity;
 		upRoad.rigidbody.velocity = Vector3.zero;
 		upRoad.rigidbody.useGravity = false;
+		speed = 8;
 		hState = HORIZONTALSTATE.FORWARD;
 		vState = VERTICALSTATE.NORMAL;
 		upRoad.enabled = true;

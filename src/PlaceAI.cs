@@ -102,8 +102,8 @@ public class PlaceAI : MonoBehaviour {
 					placePoint.transform.position = tempRoad.roadList[tempRoad.roadList.Count - 2].transform.position;
 					placePoint.transform.position = placePoint.transform.position + tempRoad.roadList[tempRoad.roadList.Count - 2].transform.forward.normalized * 7f;
 					DISTANCE -= 50;
-				}else{
-					CalPlacePoint(placePoint);
+				}else if(CalPlacePoint(placePoint) == null && !inDivide){
+					return;
 				}
 				
 				if(placePoint == null){
@@ -144,8 +144,8 @@ public class PlaceAI : MonoBehaviour {
 					placePoint.transform.position = tempRoad.roadList[tempRoad.roadList.Count - 2].transform.position;
 					placePoint.transform.position = placePoint.transform.position + tempRoad.roadList[tempRoad.roadList.Count - 2].transform.forward.normalized * 7f;
 					DISTANCE -= 50;
-				}else{
-					CalPlacePoint(placePoint);
+				}else if(CalPlacePoint(placePoint) == null && !inDivide){
+					return;
 				}
 				
 				if(placePoint == null){
@@ -676,7 +676,7 @@ public class PlaceAI : MonoBehaviour {
 			if(carTypeRate < LevelController.carType[LevelController.levelNum][0]){
 				select = (CARTYPE)Random.Range(6,8);
 				if(select == preType){
-					select = (CARTYPE)((int)(select + 1 + 6) % 8);
+					select = (CARTYPE)((int)(select + 1 - 6) % 2 + 6);
 				}
 			}else if(carTypeRate > LevelController.carType[LevelController.levelNum][0] && carTypeRate < LevelController.carType[LevelController.levelNum][1]){
 				select = (CARTYPE)Random.Range(0,3);
@@ -686,7 +686,7 @@ public class PlaceAI : MonoBehaviour {
 			}else{
 				select = (CARTYPE)Random.Range(3,6);
 				if(select == preType){
-					select = (CARTYPE)((int)(select + 1 + 3) % 6);
+					select = (CARTYPE)((int)(select + 1 - 3) % 3 + 3);
 				}
 			}
 		}
@@ -702,7 +702,7 @@ public class PlaceAI : MonoBehaviour {
 		}else if(carTypeRate < LevelController.carType[LevelController.levelNum][0]){
 			select = (CARTYPE)Random.Range(6,8);
 			if(select == preType){
-				select = (CARTYPE)((int)(select + 1 + 6) % 8);
+				select = (CARTYPE)((int)(select + 1 - 6) % 2 + 6);
 			}
 		}else if(carTypeRate > LevelController.carType[LevelController.levelNum][0] && carTypeRate < LevelController.carType[LevelController.levelNum][1]){
 			select = (CARTYPE)Random.Range(0,3);
@@ -712,7 +712,7 @@ public class PlaceAI : MonoBehaviour {
 		}else{
 			select = (CARTYPE)Random.Range(3,6);
 			if(select == preType){
-				select = (CARTYPE)((int)(select + 1 + 3) % 6);
+				select = (CARTYPE)((int)(select + 1 - 3) % 3 + 3);
 			}
 		}
 		preType = select;

@@ -43,7 +43,7 @@ public class PutAICar : MonoBehaviour {
 		int type = Random.Range(0,10);
 		AIMoveCtrl tempAICar = aiPool.GetAICar((CARTYPE)(type));
 		tempAICar.aiCar.speed = 25.0f;
-		tempAICar.aiCar.pathNum = Random.Range(0, 3);
+		tempAICar.aiCar.pathNum = Random.Range(0, 4);
 		return tempAICar;
 	}
 }

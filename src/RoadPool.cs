@@ -267,6 +267,7 @@ public class RoadPool : MonoBehaviour {
 				road=subRoadPool[(int)curRoadStyle].GetStraitRoad();
 				if(road.dam!=null)
 				road.dam.SetActiveRecursively(false);
+				if(road.stone!=null)
 				road.stone.SetActiveRecursively(false);
 
 			}
@@ -275,7 +276,7 @@ public class RoadPool : MonoBehaviour {
 		{
 			road=subRoadPool[(int)curRoadStyle].GetStraitRoad();
 			if(typeCount==2 
-			   &&  Random.Range(0,1)==1
+			   &&  Random.Range(0,2)==1
 			   )
 			{
 				if(road.stone!=null)
@@ -312,7 +313,7 @@ public class RoadPool : MonoBehaviour {
 		road=subRoadPool[(int)curRoadStyle].GetStraitRoad();
 
 		if(typeCount==2 &&
-		   Random.Range(0,1)==1
+		   Random.Range(0,2)==1
 		   )
 		{
 			if(road.stone!=null)
@@ -371,6 +372,7 @@ public class RoadPool : MonoBehaviour {
 				if(road.dam!=null)
 				road.dam.SetActiveRecursively(false);
 
+				if(road.stone!=null)
 				road.stone.SetActiveRecursively(false);
 
 			}
@@ -380,7 +382,7 @@ public class RoadPool : MonoBehaviour {
 			road=subRoadPool[(int)curRoadStyle].GetStraitRoad();
 
 			if(typeCount==2 &&
-			   Random.Range(0,1)==1
+			   Random.Range(0,2)==1
 			   )
 			{
 				if(road.stone!=null)

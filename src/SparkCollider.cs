@@ -23,9 +23,9 @@ public class SparkCollider : MonoBehaviour {
 			if (other.GetComponent<Crash>().carRoot.aiCar.carType != CARTYPE.TRUCK)
 			{
 				exitFlag = false;
+				randomSpark.emit = true;
 			}
 		}
-			randomSpark.emit = true;
 		if(other.gameObject.layer == LayerMask.NameToLayer("Wall"))
 		{
 			exitFlag = false;

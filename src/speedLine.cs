@@ -53,7 +53,7 @@ public class speedLine : MonoBehaviour {
             
             if (lerpFlag)
             {
-                wave.material.color = new Color(wave.material.color.r, wave.material.color.g, wave.material.color.b, Mathf.Lerp(wave.material.color.b, 0f,temp));
+                wave.material.color = new Color(wave.material.color.r, wave.material.color.g, wave.material.color.b, Mathf.Lerp(wave.material.color.a, 0f,temp));
                 temp += Time.deltaTime * 2;
             }
         }

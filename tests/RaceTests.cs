@@ -141,6 +141,22 @@ public class RaceTests
 		}, 10);
 		Assert.True(changed);
 		Assert.True(recycled);
+
+		// past a turn the road heads along x: a car off its lane moves across the road onto it
+		AIMoveCtrl m = Find<AIPool>().GetAICar(CARTYPE.TAXI);
+		GameObject from = new GameObject("from"), to = new GameObject("to");
+		from.transform.position = car.transform.position + new Vector3(0, 10, 60);
+		from.transform.eulerAngles = to.transform.eulerAngles = new Vector3(0, 90, 0);
+		to.transform.position = from.transform.position + new Vector3(500, 0, 0);
+		m.aiCar.pathNum = 2;
+		m.aiCar.speed = 5;
+		m.transform.position = from.transform.position;
+		m.prePath = from;
+		m.pathList.Add(to);
+		m.changing = true;
+		Harness.Run("wait 1");
+		Assert.False(m.changing);
+		Assert.InRange(from.transform.InverseTransformPoint(m.transform.position).x - lanes[2], -0.2f, 0.2f);
 	}
 
 	[Fact]
@@ -252,6 +268,9 @@ public class RaceTests
 		Assert.True(car.enabled);
 		Assert.Null(car.transform.parent);
 		Assert.False(GlobalInf.isCrash);
+		Engine.Step();	// the explosion has played: the truck goes back to the pool and the player lets it go
+		Assert.Null(car.truck);
+		Assert.False(truck.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -125,8 +125,10 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		bool playing;
-		public bool isPlaying => playing;
-		public void Play() => playing = true;
+		int playFrame;
+		// effects are missing art: a burst ends with the frame it started in
+		public bool isPlaying => playing && Engine.frameCount == playFrame;
+		public void Play() { playing = true; playFrame = Engine.frameCount; }
 		public void Stop() => playing = false;
 		public void Clear() { }
 	}
