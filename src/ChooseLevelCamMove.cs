@@ -50,10 +50,10 @@ public class ChooseLevelCamMove : MonoBehaviour {
 		
 		if(lerpCam)
 		{
-			cam.transform.position = Vector3.Lerp(camStartPos,target,lerpPercent);
 			// At 2 per second a glide from 0 lasts about half a second; Update never resets
 			// lerpPercent, so callers set it, camStartPos and target before raising lerpCam.
 			lerpPercent+=Time.deltaTime*2;
+			cam.transform.position = Vector3.Lerp(camStartPos,target,lerpPercent);
 			if(lerpPercent>=1)
 			{
 				lerpCam =false;

@@ -131,6 +131,8 @@ public class MenuTests
 		string s = Harness.Run("a", "wait 1");
 		Assert.Contains("focus: bt_OneWay", s);
 		Assert.Contains("best one-way: 1234", s);
+		MainMenuControl mm = Find<MainMenuControl>();
+		Assert.True(Vector3.Distance(mm.levelsCamPos[0], mm.playerCamera.transform.position) < 0.001f);
 		s = Harness.Run("b", "wait 1", "right", "a", "wait 1");
 		Assert.Contains("focus: bt_buyLevel", s);
 		Assert.Contains("needs level: 3", s);
