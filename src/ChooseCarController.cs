@@ -186,7 +186,7 @@ public class ChooseCarController : MonoBehaviour {
         GlobalInf.hart = PlayerPrefs.GetInt("hart", 5);
         CountHart();
 
-        GlobalInf.money = PlayerPrefs.GetInt("money", 0);
+        GlobalInf.money = PlayerPrefs.GetInt("money", 500);
         GlobalInf.exp = PlayerPrefs.GetInt("exp", 0);
         GlobalInf.playerLevel = PlayerPrefs.GetInt("playerLevel", 1);
 

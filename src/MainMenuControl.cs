@@ -299,7 +299,7 @@ public class MainMenuControl : MonoBehaviour
         GlobalInf.isReturnBack = false;
         GlobalInf.loadFlag = false;
         GlobalInf.nextSence = 1;
-        GlobalInf.money = PlayerPrefs.GetInt("money", 0);
+        GlobalInf.money = PlayerPrefs.GetInt("money", 500);
     }
 
     //--------------------------------------------------

@@ -74,7 +74,18 @@ public class MenuTests
 		Assert.Contains("focus: bt_Play", Harness.Run("a"));
 		Harness.Restart();
 		Assert.Contains("focus: bt_Play", Harness.Run("click"));
-		Assert.Equal(100, GlobalInf.money);
+		Assert.Equal(600, GlobalInf.money);
+	}
+
+	// The bonus left untaken: the starting 500 on the title and in the garage.
+	[Fact]
+	public void ANewPlayerStartsWith500()
+	{
+		Harness.Start();
+		Harness.Run("wait 1.5");
+		Assert.Equal(500, GlobalInf.money);
+		Harness.Restart();
+		Assert.Contains("money: 500", Harness.Run("click", "a", "wait 1"));
 	}
 
 	[Fact]
