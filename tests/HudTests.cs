@@ -106,6 +106,8 @@ public class HudTests
 		Harness.Run("down", "a");
 		Assert.Equal(0, PlayerPrefs.GetInt("soundFlag", 1));
 		Assert.Equal(0, GlobalInf.soundFlag);
+		Harness.Run("down", "a");
+		Assert.Equal(0, PlayerPrefs.GetInt("musicFlag", 1));
 		Harness.Run("click 300 240");
 		Assert.Equal(50, PlayerPrefs.GetInt("soundVal"));
 
