@@ -7,6 +7,7 @@
  * freezes movement. preBtnStack lets other screens save and restore focus.
  */
 using UnityEngine;
+using System.Collections.Generic;
 
 
 public class JoyStickCtlMenu : MonoBehaviour {
@@ -20,6 +21,10 @@ public class JoyStickCtlMenu : MonoBehaviour {
 	public bool changeBtnFlag=false;
 	public bool lockCurBtn=false;
 	public MyStack<MyButton> preBtnStack = new MyStack<MyButton>();
+	/// <summary>
+	/// Hidden buttons one stick move has passed through, so a chain that comes round again stops.
+	/// </summary>
+	List<MyButton> passBtns = new List<MyButton>();
 	
 	
 	// Use this for initialization
@@ -95,6 +100,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 		{
 			return;
 		}
+		passBtns.Clear();
 		
 		// Negative Vertical or 6th axis means up. Directions are tested up, down, left, right in
 		// that order, so a diagonal push resolves to the vertical move.
@@ -314,13 +320,14 @@ public class JoyStickCtlMenu : MonoBehaviour {
 	/// <summary>
 	/// Picks the first active button in the up list. If none is active, it jumps to the last listed
 	/// button and searches again from that button's own up list, following the chain until an
-	/// active one turns up. An empty list at any step restores preBtn, the button focus started on.
+	/// active one turns up. An empty list at any step, or a button met again, restores preBtn, the
+	/// button focus started on.
 	/// Example: an up list of [A inactive, B active] moves focus to B.
 	/// </summary>
 	public void MoveCurBtnUp()
 	{
 	
-		if(curBtn.btnGroup.btnListUp.Length==0)
+		if(curBtn.btnGroup.btnListUp.Length==0||passBtns.Contains(curBtn))
 		{
 			curBtn=preBtn;
 			return;
@@ -337,6 +344,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 		
 		
 		
+		passBtns.Add(curBtn);
 		curBtn = curBtn.btnGroup.btnListUp[curBtn.btnGroup.btnListUp.Length-1];
 		//执行递归
 		MoveCurBtnUp();
@@ -348,7 +356,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 	/// </summary>
 	public void MoveCurBtnDown()
 	{
-		if(curBtn.btnGroup.btnListDown.Length==0)
+		if(curBtn.btnGroup.btnListDown.Length==0||passBtns.Contains(curBtn))
 		{
 			curBtn=preBtn;
 			return;
@@ -365,6 +373,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 		
 		
 		
+		passBtns.Add(curBtn);
 		curBtn = curBtn.btnGroup.btnListDown[curBtn.btnGroup.btnListDown.Length-1];
 		//执行递归
 		MoveCurBtnDown();		
@@ -378,7 +387,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 	/// </summary>
 	public void MoveCurBtnLeft()
 	{
-		if(curBtn.btnGroup.btnListLeft.Length==0)
+		if(curBtn.btnGroup.btnListLeft.Length==0||passBtns.Contains(curBtn))
 		{
 			curBtn=preBtn;
 			return;
@@ -395,6 +404,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 		
 		
 		
+		passBtns.Add(curBtn);
 		curBtn = curBtn.btnGroup.btnListLeft[curBtn.btnGroup.btnListLeft.Length-1];
 		//执行递归
 		MoveCurBtnLeft();		
@@ -408,7 +418,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 	/// </summary>
 	public void MoveCurBtnRight()
 	{
-		if(curBtn.btnGroup.btnListRight.Length==0)
+		if(curBtn.btnGroup.btnListRight.Length==0||passBtns.Contains(curBtn))
 		{
 			curBtn=preBtn;
 			return;
@@ -425,6 +435,7 @@ public class JoyStickCtlMenu : MonoBehaviour {
 		
 		
 		
+		passBtns.Add(curBtn);
 		curBtn = curBtn.btnGroup.btnListRight[curBtn.btnGroup.btnListRight.Length-1];
 		//执行递归
 		MoveCurBtnRight();		

@@ -170,6 +170,13 @@ public class MenuTests
 		Assert.Contains("focus: bt_UpGrade", Harness.Run("down"));
 		Assert.Contains("focus: bt_ViewCar", Harness.Run("right"));
 		Assert.Contains("focus: bt_Go", Harness.Run("right"));
+
+		// up into two hidden buttons whose up lists lead to each other: the focus stays
+		CheckBuyController cb = Find<MainMenuControl>().checkBuyCtl;
+		Find<JoyStickCtlMenu>().curBtn.btnGroup.btnListUp = new[] { cb.bt_yes };
+		cb.bt_yes.btnGroup.btnListUp = new[] { cb.bt_cancel };
+		cb.bt_cancel.btnGroup.btnListUp = new[] { cb.bt_yes };
+		Assert.Contains("focus: bt_Go", Harness.Run("up"));
 	}
 
 	[Fact]
