@@ -294,22 +294,27 @@ public class AudioController : MonoBehaviour {
 			case AudioName.music_Menu:
 				music_Menu.Stop();
 				isMusicMenuPlaying = false;
+				playMenuMusicFlag = false;
 				break;
 			case AudioName.music_Beach:
 				music_Beach.Stop();
 				isMusicBeachPlaying = false;
+				playBeachMusicFlag = false;
 				break;
 			case AudioName.music_City:
 				music_City.Stop();
 				isMusicCityPlaying = false;
+				playCityMusicFlag = false;
 				break;
 			case AudioName.music_Country:
 				music_Country.Stop();
 				isMusicCountryPlaying = false;
+				playCountryMusicFlag = false;
 				break;
 			case AudioName.music_Plane:
 				music_Plane.Stop();
 				isMusicPlanePlaying = false;
+				playPlaneMusicFlag = false;
 				break;
 			case AudioName.effect_Acceleration:
 				effect_Acceleration.Stop();

@@ -190,6 +190,13 @@ public class MenuTests
 		Assert.True(audio.music_Menu.isPlaying);
 		Assert.Equal(0.22f, audio.music_Menu.volume, 3);
 		Assert.True(audio.effect_BtnGo.mute);
+		// a stopped track stays stopped when music is switched off and on
+		AudioController.stopSound(AudioName.music_Menu);
+		AudioController.playMusic(AudioName.music_City);
+		AudioController.turnOffMusic();
+		AudioController.turnOnMusic();
+		Assert.False(audio.music_Menu.isPlaying);
+		Assert.True(audio.music_City.isPlaying);
 		PlayerPrefs.SetInt("musicFlag", 0);
 		Harness.Restart();
 		Assert.False(AudioController.adCtl.music_Menu.isPlaying);
