@@ -87,7 +87,7 @@ public class AudioController : MonoBehaviour {
 			return;
 		}
 		AudioSource aS = null;
-		if(pauseFlag) {
+		if(pauseFlag && soundType != AudioName.effect_BtnPress) {
 			return;
 		}
 		if(soundType == AudioName.music_Menu) {

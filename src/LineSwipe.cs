@@ -38,10 +38,12 @@ public class LineSwipe : MonoBehaviour {
 			if(horizontal.transform.localPosition.z<-26.15924f||horizontal.transform.localPosition.z>27.15431f)
 			{
 				horizontalSpeed*=-1;
+				horizontal.transform.localPosition = new Vector3(horizontal.transform.localPosition.x,horizontal.transform.localPosition.y,Mathf.Clamp(horizontal.transform.localPosition.z,-26.15924f,27.15431f));
 			}
 			if(vertical.transform.localPosition.x<-41.69223f||vertical.transform.localPosition.x>46.36375f)
 			{
 				verticalSpeed*=-1;
+				vertical.transform.localPosition = new Vector3(Mathf.Clamp(vertical.transform.localPosition.x,-41.69223f,46.36375f),vertical.transform.localPosition.y,vertical.transform.localPosition.z);
 			}
 		}
 		else

@@ -1289,7 +1289,7 @@ public class MainMenuControl : MonoBehaviour
                 {
                     this.bt_chooseLevelBack.isClick = true;
                 }
-                if (this.menuState == MENUSWITCHSTATE.DECIDELEVEL)
+                if (this.menuState == MENUSWITCHSTATE.DECIDELEVEL && !this.chooseLevelBlackFlag)
                 {
                     this.bt_chooseLevelBack.isClick = true;
                 }

@@ -255,7 +255,7 @@ public class OptionController : MonoBehaviour {
                 tpSoundTime = Time.realtimeSinceStartup;
             }
 			if(countSoundPercent >= 1){
-				soundLinePercent = Mathf.Lerp (soundTempPercent, 0, 1);
+				soundLinePercent = Mathf.Lerp (0, soundTempPercent, 1);
 				lerpSoundFlag = false;
 			}
 		}
@@ -286,7 +286,7 @@ public class OptionController : MonoBehaviour {
                 tpMusicTime = Time.realtimeSinceStartup;
             }
 			if(countMusicPercent >= 1){
-				musicLinePercent = Mathf.Lerp (musicTempPercent, 0, 1);
+				musicLinePercent = Mathf.Lerp (0, musicTempPercent, 1);
 				lerpMusicFlag = false;
 			}
 		}
