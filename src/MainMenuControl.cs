@@ -299,7 +299,7 @@ public class MainMenuControl : MonoBehaviour
         GlobalInf.isReturnBack = false;
         GlobalInf.loadFlag = false;
         GlobalInf.nextSence = 1;
-        GlobalInf.money = PlayerPrefs.GetInt("money", 0);
+        GlobalInf.money = PlayerPrefs.GetInt("money", 500);
     }
 
     //--------------------------------------------------
@@ -1289,7 +1289,7 @@ public class MainMenuControl : MonoBehaviour
                 {
                     this.bt_chooseLevelBack.isClick = true;
                 }
-                if (this.menuState == MENUSWITCHSTATE.DECIDELEVEL)
+                if (this.menuState == MENUSWITCHSTATE.DECIDELEVEL && !this.chooseLevelBlackFlag)
                 {
                     this.bt_chooseLevelBack.isClick = true;
                 }

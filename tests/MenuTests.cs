@@ -74,7 +74,18 @@ public class MenuTests
 		Assert.Contains("focus: bt_Play", Harness.Run("a"));
 		Harness.Restart();
 		Assert.Contains("focus: bt_Play", Harness.Run("click"));
-		Assert.Equal(100, GlobalInf.money);
+		Assert.Equal(600, GlobalInf.money);
+	}
+
+	// The bonus left untaken: the starting 500 on the title and in the garage.
+	[Fact]
+	public void ANewPlayerStartsWith500()
+	{
+		Harness.Start();
+		Harness.Run("wait 1.5");
+		Assert.Equal(500, GlobalInf.money);
+		Harness.Restart();
+		Assert.Contains("money: 500", Harness.Run("click", "a", "wait 1"));
 	}
 
 	[Fact]
@@ -131,6 +142,8 @@ public class MenuTests
 		string s = Harness.Run("a", "wait 1");
 		Assert.Contains("focus: bt_OneWay", s);
 		Assert.Contains("best one-way: 1234", s);
+		MainMenuControl mm = Find<MainMenuControl>();
+		Assert.True(Vector3.Distance(mm.levelsCamPos[0], mm.playerCamera.transform.position) < 0.001f);
 		s = Harness.Run("b", "wait 1", "right", "a", "wait 1");
 		Assert.Contains("focus: bt_buyLevel", s);
 		Assert.Contains("needs level: 3", s);
@@ -157,6 +170,13 @@ public class MenuTests
 		Assert.Contains("focus: bt_UpGrade", Harness.Run("down"));
 		Assert.Contains("focus: bt_ViewCar", Harness.Run("right"));
 		Assert.Contains("focus: bt_Go", Harness.Run("right"));
+
+		// up into two hidden buttons whose up lists lead to each other: the focus stays
+		CheckBuyController cb = Find<MainMenuControl>().checkBuyCtl;
+		Find<JoyStickCtlMenu>().curBtn.btnGroup.btnListUp = new[] { cb.bt_yes };
+		cb.bt_yes.btnGroup.btnListUp = new[] { cb.bt_cancel };
+		cb.bt_cancel.btnGroup.btnListUp = new[] { cb.bt_yes };
+		Assert.Contains("focus: bt_Go", Harness.Run("up"));
 	}
 
 	[Fact]
@@ -170,6 +190,13 @@ public class MenuTests
 		Assert.True(audio.music_Menu.isPlaying);
 		Assert.Equal(0.22f, audio.music_Menu.volume, 3);
 		Assert.True(audio.effect_BtnGo.mute);
+		// a stopped track stays stopped when music is switched off and on
+		AudioController.stopSound(AudioName.music_Menu);
+		AudioController.playMusic(AudioName.music_City);
+		AudioController.turnOffMusic();
+		AudioController.turnOnMusic();
+		Assert.False(audio.music_Menu.isPlaying);
+		Assert.True(audio.music_City.isPlaying);
 		PlayerPrefs.SetInt("musicFlag", 0);
 		Harness.Restart();
 		Assert.False(AudioController.adCtl.music_Menu.isPlaying);
