@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J1: the start through the host's scene 0, from a saved state.
+// The start through the host's scene 0, from a saved state.
 public class StartTests
 {
 	[Fact]
