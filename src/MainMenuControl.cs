@@ -110,7 +110,7 @@ public class MainMenuControl : MonoBehaviour
     public GUIText hours;
     public GUIText mins;
     public int t = 0;
-    int uu;
+    int timePart;
     public SaleController saleCtl;
     public RateController rateCtl;
     public string saleSource;
@@ -1363,23 +1363,23 @@ public class MainMenuControl : MonoBehaviour
         this.t = Platform.getRemainSaleTime();
         if (t != -1)
         {
-            uu = t / 3600;
-            if (uu < 10)
+            timePart = t / 3600;
+            if (timePart < 10)
             {
-                this.hours.text = "0" + uu;
+                this.hours.text = "0" + timePart;
             }
             else
             {
-                this.hours.text = "" + uu;
+                this.hours.text = "" + timePart;
             }
-            uu = t / 60 % 60;
-            if (uu < 10)
+            timePart = t / 60 % 60;
+            if (timePart < 10)
             {
-                this.mins.text = "0" + uu;
+                this.mins.text = "0" + timePart;
             }
             else
             {
-                this.mins.text = "" + uu;
+                this.mins.text = "" + timePart;
             }
         }
     }
