@@ -141,7 +141,7 @@ public class CheckBuyController : MonoBehaviour {
 				else{
 					// set shop sence
 					GameObject sence = 
-						(GameObject)GameObject.
+						GameObject.
 						Instantiate(Resources.Load("UI/PaySence")) as GameObject;
 					paySence = sence.GetComponent<PaySenceController>();
 					paySence.inGame = false;

@@ -237,7 +237,7 @@ public class ChooseCarController : MonoBehaviour {
 
         
 
-        preIndex = (carList.index + carList.carList.Count - 1) % (int)carList.carList.Count;
+        preIndex = (carList.index + carList.carList.Count - 1) % carList.carList.Count;
 
         switchState = MENUSWITCHSTATE.SWITCHCAR;
 
@@ -748,7 +748,7 @@ public class ChooseCarController : MonoBehaviour {
                     }
 
                     preIndex = carList.index;
-                    carList.index = (carList.index + carList.carList.Count - 1) % (int)carList.carList.Count;
+                    carList.index = (carList.index + carList.carList.Count - 1) % carList.carList.Count;
 
                     dot.transform.parent = circles[carList.index].transform;
                     dot.transform.localPosition = Vector3.zero;
@@ -799,7 +799,7 @@ public class ChooseCarController : MonoBehaviour {
                     }
 
                     preIndex = carList.index;
-                    carList.index = (carList.index + carList.carList.Count + 1) % (int)carList.carList.Count;
+                    carList.index = (carList.index + carList.carList.Count + 1) % carList.carList.Count;
 
                     carList.GetPlayerCarInfo(carList.index);
 
