@@ -78,11 +78,12 @@ static partial class RaceScene
 	}
 
 	// a fork's branch: at z 10, the player's choice (ChooseRoadCol) and the AI's (ChoosePathCol) over the branch's
-	// lanes; at the branch's end, oncoming AI cars load it and the common part back (LoadPathColReverse)
+	// lanes, the right choice from a car's width (1.6) past the left one, so that one car touches only one of them;
+	// at the branch's end, oncoming AI cars load it and the common part back (LoadPathColReverse)
 	static void Branch(GameObject go, RoadInfo road, List<GameObject> branch, bool isLeft)
 	{
 		float x = isLeft ? -1.75f : 5.25f, width = isLeft ? 10.5f : 3.5f;
-		ChooseRoadCol choose = Trigger<ChooseRoadCol>(go, "sky", x, 10, width);
+		ChooseRoadCol choose = Trigger<ChooseRoadCol>(go, "sky", isLeft ? x : 6.05f, 10, isLeft ? width : 1.9f);
 		choose.isLeft = isLeft;
 		choose.dividePathList = branch;
 		Trigger<ChoosePathCol>(go, "Default", x, 10, width).dividePathList = new List<GameObject>(branch);

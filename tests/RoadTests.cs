@@ -89,6 +89,30 @@ public class RoadTests
 			Assert.NotEqual(manage.preStyle, manage.tempStyle);
 	}
 
+	// A car on the line between lanes 3 and 4 at a city fork's choice takes one branch: the follow path holds that
+	// branch and the roads after it, each once, and the car drives on past the fork.
+	[Fact]
+	public void OnTheLaneLineACityForkMakesOneChoice()
+	{
+		ManageRoad manage = Race(SENCE_STYLE.CITY);
+		CtrlPlayerCar car = GlobalInf.playerCar;
+		Input.SetKey(KeyCode.W, true);
+		RoadInfo fork = null;
+		StepUntil(() => (fork = manage.tempRoad.roadList.Find(r => r.roadType == ROADTYPE.DIVIDE)) != null);
+		StepUntil(() => car.transform.position.z > fork.transform.position.z - 20);
+		car.transform.position = fork.transform.TransformPoint(new Vector3(3.6f, 0, -20));
+		List<ChooseRoadCol> choices = new List<ChooseRoadCol>();
+		foreach (ChooseRoadCol choice in Object.FindObjectsOfType(typeof(ChooseRoadCol)))
+			if (choice.transform.parent == fork.transform)
+				choices.Add(choice);
+		StepUntil(() => car.transform.position.z > fork.transform.position.z + 30);
+		Assert.Single(choices.FindAll(c => c.flag));
+		StepUntil(() => car.transform.position.z > fork.endPos.transform.position.z + 100);
+		Input.SetKey(KeyCode.W, false);
+		Assert.DoesNotContain(GlobalInf.flRoad.pathList, p => p.transform.position.z < car.transform.position.z);
+		Assert.False(GlobalInf.isCrash);
+	}
+
 	[Fact]
 	public void TheCameraFollowsTheCarOnATurnAndTheRoadElsewhere()
 	{
