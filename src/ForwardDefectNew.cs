@@ -26,23 +26,23 @@ public class ForwardDefectNew : MonoBehaviour {
     {
         if (ai.aiCar.directionForward)
         {
-            for (int i = 0; i < ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars.Count; i++)
+            for (int i = 0; i < ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars.Count; i++)
             {
-                if (ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[i] == ai)
+                if (ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[i] == ai)
                 {
                     index = i;
                     break;
                 }
             }
-            if (index != ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars.Count - 1 && ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[index + 1] == ai)
+            if (index != ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars.Count - 1 && ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[index + 1] == ai)
             {
-                ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars.RemoveAt(index + 1);
+                ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars.RemoveAt(index + 1);
             }
             if (ai.changing)
             {
-                for (int i = 0; i < ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars.Count; i++)
+                for (int i = 0; i < ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars.Count; i++)
                 {
-                    if (ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars[i] == ai)
+                    if (ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars[i] == ai)
                     {
                         preIndex = i;
                         break;
@@ -50,42 +50,42 @@ public class ForwardDefectNew : MonoBehaviour {
                 }
 
 
-                if (preIndex != ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars.Count - 1 && ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars[preIndex + 1] == ai)
+                if (preIndex != ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars.Count - 1 && ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars[preIndex + 1] == ai)
                 {
-                    ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars.RemoveAt(preIndex + 1);
+                    ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars.RemoveAt(preIndex + 1);
                 }
-                if (index == ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars.Count - 1)
+                if (index == ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars.Count - 1)
                 {
                     //this condition no car
-                    if(preIndex == ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars.Count - 1)
+                    if(preIndex == ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars.Count - 1)
                     {
                         forwardDefectcount = 0;
                         return false;
                     }
-                    preAI = ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars[preIndex + 1];
+                    preAI = ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars[preIndex + 1];
                     forwardDefectcount = 1;
                     return true;
                 }
                 else
                 {
-                    if (preIndex == ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars.Count - 1)
+                    if (preIndex == ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars.Count - 1)
                     {
-                        preAI = ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[index + 1];
+                        preAI = ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[index + 1];
                         forwardDefectcount = 1;
                         return true;
                     }
                     else
                     {
-                        if(ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[index + 1].transform.position.z > ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars[preIndex + 1].transform.position.z)
+                        if(ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[index + 1].transform.position.z > ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars[preIndex + 1].transform.position.z)
                         {
-                            preAI = ai.roadCondition.pathInfo[(int)ai.aiCar.prePath].aiCars[preIndex + 1];
+                            preAI = ai.roadCondition.pathInfo[ai.aiCar.prePath].aiCars[preIndex + 1];
                             forwardDefectcount = 1;
                             return true;
 
                         }
                         else
                         {
-                            preAI = ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[index + 1];
+                            preAI = ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[index + 1];
                             forwardDefectcount = 1;
                             return true;
                         }
@@ -94,14 +94,14 @@ public class ForwardDefectNew : MonoBehaviour {
             }
             else
             {
-                if (index == ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars.Count - 1)
+                if (index == ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars.Count - 1)
                 {
                     forwardDefectcount = 0;
                     return false;
                 }
                 else
                 {
-                    preAI = ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[index + 1];
+                    preAI = ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[index + 1];
                     forwardDefectcount = 1;
                     return true;
                 }
@@ -109,9 +109,9 @@ public class ForwardDefectNew : MonoBehaviour {
         }
         else
         {
-            for (int i = 0; i < ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars.Count; i++)
+            for (int i = 0; i < ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars.Count; i++)
             {
-                if (ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[i] == ai)
+                if (ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[i] == ai)
                 {
                     index = i;
                     break;
@@ -125,7 +125,7 @@ public class ForwardDefectNew : MonoBehaviour {
             else
             {
                 forwardDefectcount = 1;
-                preAI = ai.roadCondition.pathInfo[(int)ai.aiCar.pathNum].aiCars[index - 1];
+                preAI = ai.roadCondition.pathInfo[ai.aiCar.pathNum].aiCars[index - 1];
                 return true;
             }
             
