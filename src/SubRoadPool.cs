@@ -27,12 +27,12 @@ public class SubRoadPool : MonoBehaviour {
 	//=======
 	public RoadInfo GetRandomDiv()
 	{
-		return subRoadArray[(int)Random.Range(0,2)].GetRoad();
+		return subRoadArray[Random.Range(0,2)].GetRoad();
 	}
 
 	public RoadInfo GetRandomRoad()
 	{
-		return subRoadArray[(int)ChooseRandomRoad()].GetRoad();
+		return subRoadArray[ChooseRandomRoad()].GetRoad();
 	}
 
 	private int ChooseRandomRoad()
@@ -71,7 +71,7 @@ public class SubRoadPool : MonoBehaviour {
 
 	public RoadInfo GetNarrowRoad()
 	{
-		return subRoadArray[(int)ChooseNarrowRoad()].GetRoad();
+		return subRoadArray[ChooseNarrowRoad()].GetRoad();
 	}
 
 	private int ChooseNarrowRoad()
