@@ -1,9 +1,9 @@
 using UnityEngine;
 
 public class RoadMove : MonoBehaviour {
-    private float random;
+    private float step;
 
-    private float xx = 0;
+    private float offset = 0;
 
     public float speed;
 
@@ -15,12 +15,12 @@ public class RoadMove : MonoBehaviour {
 
     void Update () 
 	{
-		random =  speed * UnityEngine.Time.deltaTime;	
-		xx += random;
-		if(xx > 1)
+		step =  speed * UnityEngine.Time.deltaTime;	
+		offset += step;
+		if(offset > 1)
 		{
-			xx -= 1;
+			offset -= 1;
 		}
-		wave.sharedMaterial.mainTextureOffset = new Vector2(xx,0);
+		wave.sharedMaterial.mainTextureOffset = new Vector2(offset,0);
 	}
 }

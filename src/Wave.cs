@@ -6,9 +6,9 @@ public class Wave : MonoBehaviour {
 
 	public float speed;
 
-	private float random;
+	private float step;
 
-	private float xx ;
+	private float offset ;
 
 	void Start () {
 	
@@ -16,13 +16,13 @@ public class Wave : MonoBehaviour {
 	
 	void Update () 
 	{
-		random=speed*Time.deltaTime;
-		xx+=random;
-		if(xx>1) 
+		step=speed*Time.deltaTime;
+		offset+=step;
+		if(offset>1) 
 		{
-			xx-=1;
+			offset-=1;
 		}
-		wave.sharedMaterial.mainTextureOffset = new Vector2(0,xx);
+		wave.sharedMaterial.mainTextureOffset = new Vector2(0,offset);
 	
 	}
 }

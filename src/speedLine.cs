@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class speedLine : MonoBehaviour {
 
-    private float random;
-    private float xx;
+    private float step;
+    private float offset;
     public float speed;
     public Renderer wave;
     public CtrlPlayerCar player;
@@ -23,27 +23,27 @@ public class speedLine : MonoBehaviour {
         {
             if (isLeft)
             {
-                random = (player.speed / 20f) * Time.deltaTime;
+                step = (player.speed / 20f) * Time.deltaTime;
             }
             else
             {
-                random = -(player.speed / 20f) * Time.deltaTime;
+                step = -(player.speed / 20f) * Time.deltaTime;
             }
         }
         else
         {
-            random = speed * Time.deltaTime;
+            step = speed * Time.deltaTime;
         }
-        xx += random;
-        if (xx > 1)
+        offset += step;
+        if (offset > 1)
         {
-            xx--;
+            offset--;
         }
-        else if (xx < -1)
+        else if (offset < -1)
         {
-            xx++;
+            offset++;
         }
-        wave.material.mainTextureOffset = new Vector2(xx, 0);
+        wave.material.mainTextureOffset = new Vector2(offset, 0);
         if(temp >= 1)
         {
             lerpFlag = false;
