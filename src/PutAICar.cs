@@ -21,17 +21,17 @@ public class PutAICar : MonoBehaviour {
 			return;
 		}
 		AIMoveCtrl tempAICar = GetAICar();
-		float a = 0.0f;
+		float offset = 0.0f;
 		switch(tempAICar.aiCar.pathNum){
-		case 0:a = -5.25f;break;
-		case 1:a = -1.75f;break;
-		case 2:a = 1.75f;break;
-		case 3:a = 5.25f;break;
+		case 0:offset = -5.25f;break;
+		case 1:offset = -1.75f;break;
+		case 2:offset = 1.75f;break;
+		case 3:offset = 5.25f;break;
 		}
 		
 		tempAICar.transform.position = tempRoad.roadList[2].transform.position +
 			new Vector3(0,0, playerCar.transform.position.z - tempRoad.roadList[1].transform.position.z);
-		tempAICar.transform.position += tempRoad.roadList[2].transform.right*a;
+		tempAICar.transform.position += tempRoad.roadList[2].transform.right*offset;
 		for(int i = 0; i < tempRoad.roadList[2].path.Count; i ++){
 			tempAICar.pathList.Add(tempRoad.roadList[2].path[i]);
 		}
