@@ -206,8 +206,8 @@ public class EndUIController : MonoBehaviour {
 		if(lvUpState == LEVELUPSTATE.LVUPSTART){
 			AudioController.stopSound(AudioName.effect_EndUI);
 			endUI.SetActiveRecursively(false);
-			GameObject endUI0 = Instantiate(Resources.Load(lvUpSource)) as GameObject;
-			lvUpCtl = endUI0.GetComponent<LevelUpUIController>();
+			GameObject lvUpObj = Instantiate(Resources.Load(lvUpSource)) as GameObject;
+			lvUpCtl = lvUpObj.GetComponent<LevelUpUIController>();
 			if(GlobalInf.isTVMode == false){
 				Platform.hideFeatureView();
 			}
