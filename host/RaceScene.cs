@@ -25,7 +25,7 @@ static partial class RaceScene
 			string wheel = "Wheel" + i;
 			Engine.RegisterPrefab("WheelPreferb/" + wheel, () => Blank(wheel, typeof(WheelObject), typeof(Animation)));
 		}
-		for (int t = 0; t < 10; t++)
+		for (int t = 0; t < (int)CARTYPE.MAX_NUM; t++)
 		{
 			CARTYPE type = (CARTYPE)t;
 			Engine.RegisterPrefab("AICar/" + type, () => AICarPrefab(type));
@@ -97,7 +97,7 @@ static partial class RaceScene
 		ur.mainCam = gc.gameCam = ui.playerCam = cam;
 		info.tempRoad = place.tempRoad = road.tempRoad;
 		info.subRoadPool = road.roadPool.subRoadPool[2];
-		for (int t = 0; t < 10; t++)
+		for (int t = 0; t < (int)CARTYPE.MAX_NUM; t++)
 		{
 			AIArray array = Child("AIArray" + t, pool.gameObject, Vector3.zero).AddComponent<AIArray>();
 			array.prefabAICar = (GameObject)Object.Instantiate(Resources.Load("AICar/" + (CARTYPE)t));
