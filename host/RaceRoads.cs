@@ -39,7 +39,8 @@ static partial class RaceScene
 	// A road, heading +z from its origin: path points on its centre line (the lanes are AIMoveCtrl's offsets
 	// from them), triggers at its start for the truck (ChangeRoadCol) and AI cars (LoadPathCol), at its end for
 	// oncoming ones (LoadPathColReverse). LEFT and RIGHT swing 3 to that side and back. DIVIDE is twice as long
-	// and forks at z 20: the left branch (three lanes) goes on straight, the right one (the outer lane) 16 aside.
+	// and forks at z 20: the left branch (three lanes) goes on straight, the right one (the outer lane) 16 aside;
+	// a divider (a wall) on the lane 3/4 line runs from z 2 to the fork.
 	static GameObject Road(ROADSTYLE style, ROADTYPE type)
 	{
 		GameObject go = new GameObject(RoadName((int)style, type));
@@ -66,6 +67,7 @@ static partial class RaceScene
 			Bend(right, go, 0, 20, 16, len - 20);
 			Branch(go, road, left, true);
 			Branch(go, road, right, false);
+			Box("divider", go, new Vector3(3.5f, 0, 11), new Vector3(0.4f, 2, 18), false).layer = LayerMask.NameToLayer("Wall");
 		}
 		else
 			Point(road.path, go, 0, len, 0);
@@ -77,13 +79,13 @@ static partial class RaceScene
 		return go;
 	}
 
-	// a fork's branch: at z 10, the player's choice (ChooseRoadCol) and the AI's (ChoosePathCol) over the branch's
-	// lanes, the right choice from a car's width (1.6) past the left one, so that one car touches only one of them;
-	// at the branch's end, oncoming AI cars load it and the common part back (LoadPathColReverse)
+	// a fork's branch: at z 10, the player's choice (ChooseRoadCol) from the divider to the branch's side and the
+	// AI's (ChoosePathCol) over the branch's lanes; at the branch's end, oncoming AI cars load it and the common
+	// part back (LoadPathColReverse)
 	static void Branch(GameObject go, RoadInfo road, List<GameObject> branch, bool isLeft)
 	{
 		float x = isLeft ? -1.75f : 5.25f, width = isLeft ? 10.5f : 3.5f;
-		ChooseRoadCol choose = Trigger<ChooseRoadCol>(go, "sky", isLeft ? x : 6.05f, 10, isLeft ? width : 1.9f);
+		ChooseRoadCol choose = Trigger<ChooseRoadCol>(go, "sky", isLeft ? -1.85f : 5.35f, 10, isLeft ? 10.3f : 3.3f);
 		choose.isLeft = isLeft;
 		choose.dividePathList = branch;
 		Trigger<ChoosePathCol>(go, "Default", x, 10, width).dividePathList = new List<GameObject>(branch);

@@ -89,10 +89,12 @@ public class RoadTests
 			Assert.NotEqual(manage.preStyle, manage.tempStyle);
 	}
 
-	// A car on the line between lanes 3 and 4 at a city fork's choice takes one branch: the follow path holds that
-	// branch and the roads after it, each once, and the car drives on past the fork.
-	[Fact]
-	public void OnTheLaneLineACityForkMakesOneChoice()
+	// A car on the line between lanes 3 and 4 at a city fork's choice, or changing lanes to the right through it,
+	// takes one branch: the follow path holds that branch and the roads after it, each once, and the car drives on.
+	[Theory]
+	[InlineData(3.6f, false)]
+	[InlineData(3.0f, true)]
+	public void OnTheLaneLineACityForkMakesOneChoice(float x, bool changeLanes)
 	{
 		ManageRoad manage = Race(SENCE_STYLE.CITY);
 		CtrlPlayerCar car = GlobalInf.playerCar;
@@ -100,11 +102,18 @@ public class RoadTests
 		RoadInfo fork = null;
 		StepUntil(() => (fork = manage.tempRoad.roadList.Find(r => r.roadType == ROADTYPE.DIVIDE)) != null);
 		StepUntil(() => car.transform.position.z > fork.transform.position.z - 20);
-		car.transform.position = fork.transform.TransformPoint(new Vector3(3.6f, 0, -20));
+		car.transform.position = fork.transform.TransformPoint(new Vector3(x, 0, -20));
 		List<ChooseRoadCol> choices = new List<ChooseRoadCol>();
 		foreach (ChooseRoadCol choice in Object.FindObjectsOfType(typeof(ChooseRoadCol)))
 			if (choice.transform.parent == fork.transform)
 				choices.Add(choice);
+		if (changeLanes)
+		{
+			StepUntil(() => car.transform.position.z > fork.transform.position.z - 6);
+			Input.SetKey(KeyCode.D, true);
+			StepUntil(() => car.transform.position.z > fork.transform.position.z + 20);
+			Input.SetKey(KeyCode.D, false);
+		}
 		StepUntil(() => car.transform.position.z > fork.transform.position.z + 30);
 		Assert.Single(choices.FindAll(c => c.flag));
 		StepUntil(() => car.transform.position.z > fork.endPos.transform.position.z + 100);

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: plain physics. Velocity moves bodies, boxes overlap as world AABBs, no gravity,
-// no collision response; trigger and collision events as Unity sends them.
+// Stand-in for the Unity engine: plain physics. Velocity moves bodies, boxes overlap as world AABBs, no gravity;
+// the only collision response moves a body out of a still collider; trigger and collision events as Unity sends them.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -147,8 +147,8 @@ namespace UnityEngine
 			var s = CollectionsMarshal.AsSpan(still);
 			for (int i = 0; i < m.Length; i++)
 			{
-				for (int j = i + 1; j < m.Length; j++) if (!ReferenceEquals(m[i].rb, m[j].rb)) Test(in m[i], in m[j]);
-				for (int j = 0; j < s.Length; j++) Test(in m[i], in s[j]);
+				for (int j = i + 1; j < m.Length; j++) if (!ReferenceEquals(m[i].rb, m[j].rb)) Test(ref m[i], in m[j]);
+				for (int j = 0; j < s.Length; j++) Test(ref m[i], in s[j]);
 			}
 			foreach (var kv in touchingNow)
 				Send(kv.Value, touching.ContainsKey(kv.Key) ? 1 : 0);
@@ -157,7 +157,7 @@ namespace UnityEngine
 			(touching, touchingNow) = (touchingNow, touching);
 		}
 
-		static void Test(in Box a, in Box b)
+		static void Test(ref Box a, in Box b)
 		{
 			if (a.min.x >= b.max.x || b.min.x >= a.max.x || a.min.y >= b.max.y || b.min.y >= a.max.y || a.min.z >= b.max.z || b.min.z >= a.max.z) return;
 			if (ignoredLayers[a.c.go.layer, b.c.go.layer]) return;
@@ -170,6 +170,15 @@ namespace UnityEngine
 			var n = d.x <= d.y && d.x <= d.z ? new Vector3(Mathf.Sign(ca.x), 0, 0)
 				: d.y <= d.z ? new Vector3(0, Mathf.Sign(ca.y), 0) : new Vector3(0, 0, Mathf.Sign(ca.z));
 			touchingNow[k] = new Pair { a = a.c, b = b.c, point = (lo + hi) * 0.5f, normal = n };
+			if (a.c.isTrigger || b.c.isTrigger || !(b.rb is null)) return;
+			// A body leaves a still collider the shortest way along x or z, to a skin of 0.01 inside it.
+			float px = b.max.x - a.min.x, nx = a.max.x - b.min.x, pz = b.max.z - a.min.z, nz = a.max.z - b.min.z;
+			float least = Math.Min(Math.Min(px, nx), Math.Min(pz, nz)), by = Math.Max(0, least - 0.01f);
+			Vector3 push = least == px ? new Vector3(by, 0, 0) : least == nx ? new Vector3(-by, 0, 0)
+				: least == pz ? new Vector3(0, 0, by) : new Vector3(0, 0, -by);
+			a.rb.transform.position += push;
+			a.min += push;
+			a.max += push;
 		}
 
 		// kind: 0 enter, 1 stay, 2 exit
